@@ -93,7 +93,7 @@ namespace PelbeNor
         InvalidVersion,
     };
 
-    public enum BPMethodType { Default, Linear };
+    public enum BPMethodType { Default, Linear, OscStandard = Default };
     #endregion
 
     #region Structure
