@@ -10,7 +10,8 @@ using System.Threading;
 using ZedGraph;
 using FormControlEx;
 using System.Text.RegularExpressions;
-using MultiTrackbar;
+using Label = System.Windows.Forms.Label;
+using Properties = PrivoTo.Properties;
 
 namespace MivoZa
 {

@@ -35,6 +35,7 @@ namespace PrivoTo
     {
         None = -1,
         SettingPoint2 = 0,
+        Prec = SettingPoint2,
         Pstart = 1,
         Systolic = 2,
         MAP2 = 3,

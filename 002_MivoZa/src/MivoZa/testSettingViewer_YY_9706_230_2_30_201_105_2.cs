@@ -68,7 +68,7 @@ namespace MivoZa
         /// <summary>
         /// One list per mode row, TABLE_COUNT in all, and a list's index is its mode row index.
         /// </summary>
-        protected List<List<TableData>> playZoneData = new List<List<TableData>>();
+        private List<List<TableData>> playZoneData = new List<List<TableData>>();
         protected const int TEST_NAME = 0;
         protected const int CONDITION = 1;
         protected const int SYSTOLIC_POSITION = 2;

@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using System.IO;
 
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 using PelbeNor;
 using MivoZa;
 

@@ -8,6 +8,7 @@ namespace PrivoTo
     /// </summary>
     public class ParametersDefault
     {
+        public enum PressureUnit { mmHg = 0, kPa = 1 }
         public static int MAX_SAVE_TO_DEVICE_LENGTH = 5;
         /// <summary>
         /// One mmHg is 0.13332237 kPa, so 120 mmHg becomes about 16.0 kPa.

@@ -18,14 +18,14 @@ namespace PrivoTo
 
         public List<OverpressureSetting> Overpressure;
 
-        public class StaticPressureSetting
+        public class StaticPressureEntry
         {
             public int id;
 
             public string PressureName;
         }
 
-        public class BloodPressureSetting
+        public class BloodPressureEntry
         {
             public int id;
 
@@ -35,7 +35,7 @@ namespace PrivoTo
         /// <summary>
         /// Entries are not sorted by stage here; callers needing stage order must sort themselves.
         /// </summary>
-        public class LeakSetting
+        public class LeakEntry
         {
             public int stage;
             public int range;
@@ -49,7 +49,7 @@ namespace PrivoTo
             public int mmHg;
             public int delta;
         }
-        public class OverpressureSetting
+        public class OverpressureEntry
         {
             public int stage;
             public int range;

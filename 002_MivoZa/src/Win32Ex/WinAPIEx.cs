@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace Win32Ex
 {
@@ -89,4 +90,25 @@ namespace Win32Ex
     public delegate bool EnumWindowsProc(IntPtr hWnd, IntPtr lParam);
 
     #endregion
+
+    public static class WindowAPI
+    {
+        [DllImport("user32.dll", EntryPoint = "SetForegroundWindow")]
+        private static extern bool NativeSetForegroundWindow(IntPtr hWnd);
+
+        /// <summary>
+        /// Brings the window to the front; false where user32 does not exist (Mono on Linux).
+        /// </summary>
+        public static bool SetForegroundWindow(IntPtr hWnd)
+        {
+            try
+            {
+                return NativeSetForegroundWindow(hWnd);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+    }
 }
