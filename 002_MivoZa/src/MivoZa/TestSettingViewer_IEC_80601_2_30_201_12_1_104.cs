@@ -68,10 +68,10 @@ namespace MivoZa
 
             // These replace the designer's ±20 range, so load and set calls must respect the
             // ParametersDefault limits.
-            numEnvelopSystolic.Maximum = ParametersDefault.EnvelopeMax[0];
-            numEnvelopSystolic.Minimum = ParametersDefault.EnvelopeMin[0];
-            numEnvelopDiastolic.Maximum = ParametersDefault.EnvelopeMax[0];
-            numEnvelopDiastolic.Minimum = ParametersDefault.EnvelopeMin[0];
+            numEnvelopSystolic.Maximum = (decimal)ParametersDefault.EnvelopeMax[0];
+            numEnvelopSystolic.Minimum = (decimal)ParametersDefault.EnvelopeMin[0];
+            numEnvelopDiastolic.Maximum = (decimal)ParametersDefault.EnvelopeMax[0];
+            numEnvelopDiastolic.Minimum = (decimal)ParametersDefault.EnvelopeMin[0];
 
             this.dataGridView.Rows.Add();
             this.dataGridView.Rows[0].Cells["colResultName"].Value = "Neonatal";

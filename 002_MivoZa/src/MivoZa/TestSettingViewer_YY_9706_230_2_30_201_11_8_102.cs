@@ -37,10 +37,10 @@ namespace MivoZa
 
             // These range limits replace the ±20 set in the designer. Both controls use the [0]
             // entries.
-            numEnvelopSystolic.Maximum   = ParametersDefault.EnvelopeMax[0];
-            numEnvelopSystolic.Minimum   = ParametersDefault.EnvelopeMin[0];
-            numEnvelopDiastolic.Maximum  = ParametersDefault.EnvelopeMax[0];
-            numEnvelopDiastolic.Minimum  = ParametersDefault.EnvelopeMin[0];
+            numEnvelopSystolic.Maximum   = (decimal)ParametersDefault.EnvelopeMax[0];
+            numEnvelopSystolic.Minimum   = (decimal)ParametersDefault.EnvelopeMin[0];
+            numEnvelopDiastolic.Maximum  = (decimal)ParametersDefault.EnvelopeMax[0];
+            numEnvelopDiastolic.Minimum  = (decimal)ParametersDefault.EnvelopeMin[0];
 
             // Row 0 is neonatal and row 1 is any other mode. The UtilConfig.Assistant* indexes
             // must match this order.
@@ -380,13 +380,13 @@ namespace MivoZa
                 // offset is capped at SystolicMax[0] - 120 and a negative one floored at
                 // SystolicMin[0] - 120. Setting Value here raises ValueChanged again, but the
                 // second pass clamps to the same value, so it stops.
-                numEnvelopSystolic.Value = systolic > 0 ? Math.Min(systolic, ParametersDefault.SystolicMax[0] - pressLow) : Math.Max(systolic, ParametersDefault.SystolicMin[0] - pressLow);
+                numEnvelopSystolic.Value = (decimal)(systolic > 0 ? Math.Min(systolic, ParametersDefault.SystolicMax[0] - pressLow) : Math.Max(systolic, ParametersDefault.SystolicMin[0] - pressLow));
             }
             else
             {
                 // The diastolic offset is clamped the same way against the 80 base held in
                 // pressHigh.
-                numEnvelopDiastolic.Value = diastolic > 0 ? Math.Min(diastolic, ParametersDefault.DiastolicMax[0] - pressHigh) : Math.Max(diastolic, ParametersDefault.DiastolicMin[0] - pressHigh);
+                numEnvelopDiastolic.Value = (decimal)(diastolic > 0 ? Math.Min(diastolic, ParametersDefault.DiastolicMax[0] - pressHigh) : Math.Max(diastolic, ParametersDefault.DiastolicMin[0] - pressHigh));
             }
         }
     }

@@ -7,7 +7,6 @@ using System.Xml;
 using System.ComponentModel;
 using PelbeNor;
 using PrivoTo;
-using MultiTrackbar;
 
 
 namespace MivoZa
@@ -78,10 +77,10 @@ namespace MivoZa
             
             // This replaces the designer range and must run before any saved envelope value is
             // assigned.
-            numEnvelopSystolic.Maximum = ParametersDefault.EnvelopeMax[0];
-            numEnvelopSystolic.Minimum = ParametersDefault.EnvelopeMin[0];
-            numEnvelopDiastolic.Maximum = ParametersDefault.EnvelopeMax[0];
-            numEnvelopDiastolic.Minimum = ParametersDefault.EnvelopeMin[0];
+            numEnvelopSystolic.Maximum = (decimal)ParametersDefault.EnvelopeMax[0];
+            numEnvelopSystolic.Minimum = (decimal)ParametersDefault.EnvelopeMin[0];
+            numEnvelopDiastolic.Maximum = (decimal)ParametersDefault.EnvelopeMax[0];
+            numEnvelopDiastolic.Minimum = (decimal)ParametersDefault.EnvelopeMin[0];
             
             this.dataGridView.Rows.Add();
             this.dataGridView.Rows[0].Cells["colResultName"].Value = "新生儿模式";
