@@ -235,6 +235,7 @@ namespace MivoZa
         protected Control viewer;
 
         protected XmlDocument xmlDocument;
+        protected string NODE { get { return XmlNodeName.ProcedureItems; } }
 
         private string[] languages;
 
@@ -691,6 +692,8 @@ namespace MivoZa
             return xmlDoc.ImportNode(xmlNode, true);
         }
     }
+
+    public static class XmlNodeName { public const string ProcedureItems = "ProcedureItems"; }
 
     public class ProcedureItem
     {

@@ -21,6 +21,7 @@ namespace MivoZa
         static int DISPLAY_DIAS = 7;
         static int RESULT_DISPLAY = 8;
         static int RESULT_ALARM = 9;
+        enum TARGET_COLUMN_INDEX { SYSTOLIC = 1, DIASTOLIC, PULSE_VOLUME, ENVELOPE_SYS, ENVELOPE_DIAS }
 
         //資料庫分兩表格，每表格（有幾列数据）
         static int TABLE_COUNT = 2;

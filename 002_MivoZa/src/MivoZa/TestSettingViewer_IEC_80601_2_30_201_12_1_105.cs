@@ -35,6 +35,7 @@ namespace MivoZa
         List<double> timeList = new List<double>();
         List<double> pressureList = new List<double>();
         public TableSelectedHandler TableSelected;
+        enum AirPort { FAST, SLOW }
 
         public TestSettingViewer_IEC_80601_2_30_201_12_1_105()
         {

@@ -82,7 +82,7 @@ namespace MivoZa
             get {
                 // Systolic, Diastolic and PulseVolume all follow the selected row, and they index
                 // their arrays with the same constants as the grid rows.
-                if ((this as ITestSettingViewer).IsAdult == false)
+                if (IsAdult == false)
                     return systolic[UtilConfig.AssistantNenotal];
                 return systolic[UtilConfig.AssistantAdult];
             }
@@ -91,7 +91,7 @@ namespace MivoZa
         {
             get
             {
-                if ((this as ITestSettingViewer).IsAdult == false)
+                if (IsAdult == false)
                     return diastolic[UtilConfig.AssistantNenotal];
                 return diastolic[UtilConfig.AssistantAdult];
             }
@@ -125,7 +125,7 @@ namespace MivoZa
         {
             get
             {
-                if ((this as ITestSettingViewer).IsAdult == false)
+                if (IsAdult == false)
                     return pulseVol[UtilConfig.AssistantNenotal];
                 return pulseVol[UtilConfig.AssistantAdult];
             }
@@ -140,7 +140,7 @@ namespace MivoZa
                 dataGridView.Rows[1].Cells["colIndicate"].Value = "";
                 return;
             }
-            int index = (this as ITestSettingViewer).IsAdult == true ? UtilConfig.AssistantAdult : UtilConfig.AssistantNenotal;
+            int index = IsAdult == true ? UtilConfig.AssistantAdult : UtilConfig.AssistantNenotal;
             // Remembered so that BPTestHandler writes into the row that was current when the test
             // started, even if the user moves the selection during the run. It stays 0 until a
             // test has been started.
@@ -308,10 +308,10 @@ namespace MivoZa
                 c.SortMode = DataGridViewColumnSortMode.NotSortable;
             }
             // These bounds replace the ±20 limits set in InitializeComponent.
-            numEnvelopSystolic.Maximum = ParametersDefault.EnvelopeMax[0];
-            numEnvelopSystolic.Minimum = ParametersDefault.EnvelopeMin[0];
-            numEnvelopDiastolic.Maximum = ParametersDefault.EnvelopeMax[0];
-            numEnvelopDiastolic.Minimum = ParametersDefault.EnvelopeMin[0];
+            numEnvelopSystolic.Maximum = (decimal)ParametersDefault.EnvelopeMax[0];
+            numEnvelopSystolic.Minimum = (decimal)ParametersDefault.EnvelopeMin[0];
+            numEnvelopDiastolic.Maximum = (decimal)ParametersDefault.EnvelopeMax[0];
+            numEnvelopDiastolic.Minimum = (decimal)ParametersDefault.EnvelopeMin[0];
 
             // Row 0 is the neonatal mode and row 1 is any other mode. Both start with the same
             // limit text.

@@ -34,6 +34,7 @@ namespace MivoZa {
 
 		public delegate void TableSelectedHandler(double[] x, double[] y);
 		public TableSelectedHandler TableSelected;
+		static class AIR_PORT { public const int FAST_EXHAUST = 0, SLOW_EXHAUST = 1; }
 
 		#region Public Functions and Properties
 		public TestSettingViewer_YY_9706_230_2_30_201_12_1_105() {
