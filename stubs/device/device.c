@@ -344,11 +344,6 @@ static void run_play(Job *j)
 {
     double t0, x;
     long i;
-    int s;
-    for (s = 3; s > 0; s--) {
-        EMIT(j, PlayCb, WAIT, s);
-        if (!hold(j, 1, 0)) return;
-    }
     EMIT(j, PlayCb, BUSY, 0);
     if (!ramp(j, j->v[0], PUMP)) return;
     for (t0 = j->t; (i = (long)(x = (j->t - t0) * j->fs)) < j->n - 1;) {
