@@ -353,6 +353,7 @@ namespace PrivoTo
 
         private void DrawButton(Graphics g, ImageButton button)
         {
+            if (button.Image == null) return;
             g.DrawImage(button.Image, button.Location.X, button.Location.Y, button.Size.Width, button.Size.Height);
         }
 
