@@ -40,6 +40,10 @@ namespace PrivoTo
             this.menuLicencePlayData = new System.Windows.Forms.ToolStripMenuItem();
             this.menuLicenceIEC = new System.Windows.Forms.ToolStripMenuItem();
             this.menuLicenceYY = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuLanguage = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuLanguageEn = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuLanguageZhCN = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuLanguageZhTW = new System.Windows.Forms.ToolStripMenuItem();
             this.statusStrip = new System.Windows.Forms.StatusStrip();
             this.statusConnection = new System.Windows.Forms.ToolStripStatusLabel();
             this.statusPressure = new System.Windows.Forms.ToolStripStatusLabel();
@@ -61,7 +65,8 @@ namespace PrivoTo
             this.menuAirPort,
             this.menuUnit,
             this.menuChartSetting,
-            this.menuLicence});
+            this.menuLicence,
+            this.menuLanguage});
             this.menuStrip.Location = new System.Drawing.Point(0, 0);
             this.menuStrip.Name = "menuStrip";
             this.menuStrip.Size = new System.Drawing.Size(1200, 24);
@@ -214,6 +219,37 @@ namespace PrivoTo
             this.menuLicenceYY.Text = "Assistant YY 9706.230";
             this.menuLicenceYY.Click += new System.EventHandler(this.onLicenceMenuClick);
             // 
+            // menuLanguage
+            // 
+            this.menuLanguage.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuLanguageEn,
+            this.menuLanguageZhCN,
+            this.menuLanguageZhTW});
+            this.menuLanguage.Name = "menuLanguage";
+            this.menuLanguage.Text = "Language";
+            // 
+            // menuLanguageEn
+            // 
+            this.menuLanguageEn.Checked = true;
+            this.menuLanguageEn.Name = "menuLanguageEn";
+            this.menuLanguageEn.Tag = "en-US";
+            this.menuLanguageEn.Text = "English";
+            this.menuLanguageEn.Click += new System.EventHandler(this.onLanguageMenuClick);
+            // 
+            // menuLanguageZhCN
+            // 
+            this.menuLanguageZhCN.Name = "menuLanguageZhCN";
+            this.menuLanguageZhCN.Tag = "zh-CN";
+            this.menuLanguageZhCN.Text = "简体中文";
+            this.menuLanguageZhCN.Click += new System.EventHandler(this.onLanguageMenuClick);
+            // 
+            // menuLanguageZhTW
+            // 
+            this.menuLanguageZhTW.Name = "menuLanguageZhTW";
+            this.menuLanguageZhTW.Tag = "zh-TW";
+            this.menuLanguageZhTW.Text = "繁體中文";
+            this.menuLanguageZhTW.Click += new System.EventHandler(this.onLanguageMenuClick);
+            // 
             // statusStrip
             // 
             this.statusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -318,6 +354,10 @@ namespace PrivoTo
         private System.Windows.Forms.ToolStripMenuItem menuLicencePlayData;
         private System.Windows.Forms.ToolStripMenuItem menuLicenceIEC;
         private System.Windows.Forms.ToolStripMenuItem menuLicenceYY;
+        private System.Windows.Forms.ToolStripMenuItem menuLanguage;
+        private System.Windows.Forms.ToolStripMenuItem menuLanguageEn;
+        private System.Windows.Forms.ToolStripMenuItem menuLanguageZhCN;
+        private System.Windows.Forms.ToolStripMenuItem menuLanguageZhTW;
         private System.Windows.Forms.StatusStrip statusStrip;
         private System.Windows.Forms.ToolStripStatusLabel statusConnection;
         private System.Windows.Forms.ToolStripStatusLabel statusPressure;

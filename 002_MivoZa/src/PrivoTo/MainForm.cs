@@ -445,7 +445,7 @@ namespace PrivoTo
             menuTest.Enabled = menuAutoSequence.Enabled = menuAssistant.Enabled = false;
 
             assistantControl.onConnected(connected);
-            assistantControl.UpdateLanguage(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
+            assistantControl.UpdateLanguage(AssistantLanguage());
             assistantControl.StartTimer();
         }
 
@@ -460,12 +460,12 @@ namespace PrivoTo
                     PressureChanged -= (EventHandler<PressureEventArgs>)d;
                 }
             }
-            assistantGraphForm.Close();
-            assistantGraphForm = null;
-
+            // The viewers' grids still show their curves in the graph form while they are disposed.
             Controls.Remove(assistantControl);
             assistantControl.Dispose();
             assistantControl = null;
+            assistantGraphForm.Close();
+            assistantGraphForm = null;
             panelMain.Visible = true;
             menuTest.Enabled = menuAutoSequence.Enabled = menuAssistant.Enabled = true;
         }
@@ -593,6 +593,52 @@ namespace PrivoTo
             {
                 form.ShowDialog(this);
             }
+        }
+
+        /// <summary>
+        /// Switches the UI language: the items re-apply their resources, which also puts the
+        /// designer's "mmHg" back on the unit labels, so the current unit is set again (a repeated
+        /// unit converts nothing).
+        /// </summary>
+        private void onLanguageMenuClick(object sender, EventArgs e)
+        {
+            ToolStripMenuItem menu = (ToolStripMenuItem)sender;
+            CultureInfo culture = new CultureInfo((string)menu.Tag);
+            System.Threading.Thread.CurrentThread.CurrentUICulture = culture;
+            // Mono runs code marshalled from the device threads (Invoke, BeginInvoke) under the
+            // calling thread's culture, so those threads follow the choice too.
+            CultureInfo.DefaultThreadCurrentUICulture = culture;
+            foreach (ToolStripMenuItem m in menuLanguage.DropDownItems)
+            {
+                m.Checked = (m == menu);
+            }
+
+            foreach (ITestItem item in AllItems())
+            {
+                item.UpdateLanguage();
+                item.SetPressureUnit(currentPressureUnit);
+            }
+            for (int i = 0; i < standAloneItems.Length; i++)
+            {
+                standAloneBoxes[i].Text = standAloneItems[i].GetName();
+            }
+            autoSequenceControl.UpdateLanguage();
+            if (AssistantGraphForm.Instance != null)
+            {
+                AssistantGraphForm.Instance.UpdateLanguage();
+            }
+            if (assistantControl != null)
+            {
+                assistantControl.UpdateLanguage(AssistantLanguage());
+            }
+        }
+
+        /// <summary>
+        /// The standard documents hold en and zh-CN texts only, so both Chinese cultures get zh-CN.
+        /// </summary>
+        private static string AssistantLanguage()
+        {
+            return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "zh" ? "zh-CN" : "en";
         }
 
         #endregion
