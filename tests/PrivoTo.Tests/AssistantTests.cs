@@ -36,6 +36,16 @@ namespace PrivoTo.Tests
         }
 
         [Fact]
+        public void CancellingTheLicenceDialogLeavesTheAssistant()
+        {
+            Assert.True(App.WaitFor(() => App.Form.Connected));
+            App.Form.BeginInvoke(new MethodInvoker(() => App.Menu("menuAssistant").PerformClick()));
+            Assert.True(App.WaitFor(() => Application.OpenForms.OfType<ActivateLicenseForm>().Any()));
+            App.Ui(() => Application.OpenForms.OfType<ActivateLicenseForm>().First().DialogResult = DialogResult.Cancel);
+            Assert.True(App.WaitFor(() => App.Menu("menuAssistant").Enabled && !App.Descendants(App.Form).OfType<AssistantControl>().Any()));
+        }
+
+        [Fact]
         public void FreeItemRunsFromTheMenuToItsResult()
         {
             var ac = Open();

@@ -609,7 +609,7 @@ namespace MivoZa
                 case StandardAssistant.YY_9703_2_30:
                     if (Licence.SupportAssistantYY9706_230 == false)
                     {
-                        if ((new ActivateLicenseForm(PelbeNor.LicenceFeature.AssistantIEC80601_2_30, true) { TrialEnabled = true }.ShowDialog() == DialogResult.Cancel))
+                        if ((new ActivateLicenseForm(PelbeNor.LicenceFeature.AssistantYY9706_230_2_30, true) { TrialEnabled = true }.ShowDialog() == DialogResult.Cancel))
                         {
                             return;
                         }

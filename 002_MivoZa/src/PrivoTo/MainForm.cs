@@ -444,6 +444,13 @@ namespace PrivoTo
             panelMain.Visible = false;
             menuTest.Enabled = menuAutoSequence.Enabled = menuAssistant.Enabled = false;
 
+            // Cancelling the licence dialog while the control is built leaves it no test item to
+            // show or run, so the assistant is left again.
+            if (((ComboBox)assistantControl.Controls.Find("comboTest", true)[0]).Items.Count == 0)
+            {
+                CloseAssistant();
+                return;
+            }
             assistantControl.onConnected(connected);
             assistantControl.UpdateLanguage(AssistantLanguage());
             assistantControl.StartTimer();
