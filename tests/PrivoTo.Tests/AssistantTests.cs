@@ -46,6 +46,21 @@ namespace PrivoTo.Tests
         }
 
         [Fact]
+        public void ItemWithASelectAllHeaderOpensBeforeItsLoad()
+        {
+            var ac = Open();
+            try
+            {
+                // Mono resizes the grid before the viewer's Load creates the header check box.
+                Assert.NotNull(Show(ac, App.Ui(() => Licensed("12_1_102"))));
+            }
+            finally
+            {
+                Close(ac);
+            }
+        }
+
+        [Fact]
         public void FreeItemRunsFromTheMenuToItsResult()
         {
             var ac = Open();

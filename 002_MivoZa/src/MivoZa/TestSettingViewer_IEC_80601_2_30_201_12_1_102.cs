@@ -944,6 +944,8 @@ namespace MivoZa
 
         private void onDataGridViewResize(object sender, EventArgs e)
         {
+            if (checkSelectAll == null)
+                return;
             Rectangle rect = dataGridView.GetCellDisplayRectangle(0, -1, true);
 
             if (!checkSelectAll.Checked)

@@ -934,6 +934,8 @@ namespace MivoZa
         }
         private void onDataGridViewResize(object sender, EventArgs e)
         {
+            if (checkSelectAll == null)
+                return;
             Rectangle rect = dataGridView.GetCellDisplayRectangle(0, -1, true);
             // Glyph size follows the header box's current state before the box is recentred.
             if (!checkSelectAll.Checked)
