@@ -165,10 +165,12 @@ namespace PrivoTo.Tests
             {
                 var neonatal = App.Ui(() => App.Find<DataGridView>(Show(ac, Free(ac, "12_1_104")), "dataGridView").Rows[0]);
                 App.Ui(() => neonatal.Cells["colMeasured"].Value = "160");
-                // Export's own steps without its file dialog and browser: the results without play
-                // zones, through the stylesheet the program ships.
-                Call(ac, "SaveTestResultToFile", xml, false);
-                XmlUtils.ToHtmlFile(xml, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Assistant.xslt"), html);
+                // Export as its menu runs it after the file dialog: the results without play zones,
+                // through the stylesheet the program puts in place at start. No program here can
+                // open the report, which leaves it written and no exception.
+                if (!File.Exists(UtilConfig.AssistantXsltFilePath))
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Assistant.xslt"), UtilConfig.AssistantXsltFilePath);
+                Call(ac, "ExportTestResultToHtmlFile", html);
 
                 string report = File.ReadAllText(html);
                 Assert.Contains("<h2>IEC 80601-2-30:2018</h2>", report);

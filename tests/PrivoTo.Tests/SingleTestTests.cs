@@ -146,8 +146,19 @@ namespace PrivoTo.Tests
             var method = App.Find<ComboBox>(item, "comboBoxMethodType");
 
             App.Form.BeginInvoke((Action)(() => method.SelectedIndex = (int)BPMethodType.Linear));
-            CloseDialog<ActivateLicenseForm>(DialogResult.Cancel);
+            // Activate with no key shows a message owned by the dialog. The dialog is disposed once
+            // closed (the test host swallows finalizer exceptions, so a crash would not show),
+            // and collecting both leaves the program running.
+            Assert.True(App.WaitFor(() => Application.OpenForms.OfType<ActivateLicenseForm>().Any(), 10000));
+            App.Form.BeginInvoke((Action)(() => App.Find<Button>(Application.OpenForms.OfType<ActivateLicenseForm>().First(), "btnActivate").PerformClick()));
+            CloseDialog<Form>(DialogResult.OK, f => f.GetType().Name == "MessageBoxForm");
+            ActivateLicenseForm dialog = CloseDialog<ActivateLicenseForm>(DialogResult.Cancel);
             Assert.True(App.WaitFor(() => method.SelectedIndex == (int)BPMethodType.Default, 5000));
+            Assert.True(App.WaitFor(() => dialog.IsDisposed, 5000));
+            dialog = null;
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.True(App.WaitFor(() => App.Form.Visible, 5000));
 
             // A Linear setting (e.g. from a sequence file) is refused the same way.
             bool? accepted = null;

@@ -64,9 +64,9 @@ namespace PrivoTo.Tests
             });
             Assert.True(App.WaitFor(() => File.ReadAllText(Path.ChangeExtension(txt, ".ann")).Contains("\"Note\": \"edited\"")));
 
-            // Browse hands the record folder to the shell, which has no handler for it under Mono here.
-            Exception browse = Record.Exception(() => App.Ui(() => App.Find<ImageButton>(item, "btnBrowse").PerformClick()));
-            Assert.True(browse == null || browse.GetBaseException() is System.ComponentModel.Win32Exception, browse?.ToString());
+            // Browse hands the record folder to the shell, which has no handler for it under Mono
+            // here: nothing opens, and the program goes on.
+            App.Ui(() => App.Find<ImageButton>(item, "btnBrowse").PerformClick());
         }
 
         [Fact]

@@ -569,7 +569,7 @@ namespace MivoZa
             XmlUtils.ToHtmlFile(tempFilePath, UtilConfig.AssistantXsltFilePath, filePath);
 
             File.Delete(tempFilePath);
-            Process.Start(filePath);
+            Utils.OpenWithShell(filePath);
         }
 
         private void ClearAll()

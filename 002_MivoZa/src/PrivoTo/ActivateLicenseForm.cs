@@ -45,6 +45,20 @@ namespace PrivoTo
         }
 
         /// <summary>
+        /// Shows the dialog and disposes it when it closes. The items open it as
+        /// new ActivateLicenseForm(...).ShowDialog(); left to the finalizer, it would lay itself
+        /// out on the finalizer thread when it releases a message box it owns, after its font
+        /// may already be gone, and Mono would end the program.
+        /// </summary>
+        public new DialogResult ShowDialog()
+        {
+            using (this)
+            {
+                return base.ShowDialog();
+            }
+        }
+
+        /// <summary>
         /// The key text (trimmed) is sent as its UTF-8 bytes.
         /// </summary>
         private void onActivateClick(object sender, EventArgs e)

@@ -327,7 +327,7 @@ namespace PrivoTo
 			string flag = Utils.RecordDataFolder();
 			if (flag != null)
 			{
-				Process.Start(flag);
+				Utils.OpenWithShell(flag);
 			}
 		}
 

@@ -140,7 +140,7 @@ namespace PrivoTo
             string folderPath = Utils.RecordDataFolder();
             if (folderPath != null)
             {
-                System.Diagnostics.Process.Start(folderPath);
+                Utils.OpenWithShell(folderPath);
             }
         }
         #endregion

@@ -65,6 +65,21 @@ namespace PrivoTo
         public static string MonitorByTimeHistoryDataFolder() { return DataFolder("MonitorByTimeHistory"); }
 
         /// <summary>
+        /// Opens a file or folder with the program the desktop has for it. Where none can open it
+        /// (Mono then throws Win32Exception), nothing opens and the caller goes on.
+        /// </summary>
+        public static void OpenWithShell(string path)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(path);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+            }
+        }
+
+        /// <summary>
         /// A folder under the per-user data root (Documents\PrivoTo), created if missing.
         /// </summary>
         private static string DataFolder(string name)
