@@ -52,7 +52,8 @@ typedef void (*StaticCb)(int32_t st, double wait, int32_t index);
 enum { IDLE, WAIT, BUSY, STABLE, FINISH };
 enum { J_BP, J_STATIC, J_LEAK, J_CAL, J_OVER, J_PLAY };
 
-#define DT 0.005            /* sampling and model tick, s (200 Hz) */
+#define TICK 5              /* sampling and model tick, ms (200 Hz); job times count whole ms */
+#define DT (TICK / 1000.0)  /* the tick in s */
 #define KPA 0.13332237      /* kPa per mmHg */
 #define PUMP 50.0           /* pump rate, mmHg/s (half in neonatal mode) */
 #define DEFL 10.0           /* monitor deflation, mmHg/s (6 in neonatal mode) */
@@ -78,12 +79,14 @@ typedef struct {
 
 typedef struct {
     int id, kind, u, adult, n, time, infl, pulse, en, eu;
-    double k, t, next, p;       /* mmHg -> unit factor, job time, next wake-up, base pressure */
+    long t;                     /* job time, ms */
+    double k, next, p;          /* mmHg -> unit factor, next wake-up, base pressure */
     Fn cb;
     double target, cal, fs, S, D, hr, pv;
     double *v, *ex, *ey;        /* targets or play trace; pulse envelope (pressure, %) */
     unsigned char *chk;
-    double peak, tpeak, th1, th2, tup, tdown, over1, over2;     /* measured on the trace */
+    double peak, th1, th2;                                      /* measured on the trace */
+    long tpeak, tup, tdown, over1, over2;                       /* the same, ms */
 } Job;
 
 static pthread_mutex_t mu = PTHREAD_MUTEX_INITIALIZER;
@@ -196,9 +199,11 @@ static void done(Job *j)                        /* the run ends; the cuff vents 
     UNLOCK;
 }
 
+static double seconds(long ms) { return ms / 1000.0; }
+
 static double pulse(Job *j, double p)
 {
-    double s = sin(2 * M_PI * j->hr / 60 * j->t);
+    double s = sin(2 * M_PI * j->hr / 60 * seconds(j->t));
     double e = interp(j->ex, j->ey, j->en, conv(p, j->u, j->eu));
     return s > 0 ? 2.5 * j->pv * e / 100 * j->k * s * s : 0;
 }
@@ -216,12 +221,12 @@ static int step(Job *j, double base)            /* one tick at this pressure; 0 
     }
     if (p >= j->th1) {
         if (j->tup < 0) j->tup = j->t;
-        j->over1 += DT;
+        j->over1 += TICK;
     } else if (j->tup >= 0 && j->tdown < 0) {
         j->tdown = j->t;
     }
-    if (p >= j->th2) j->over2 += DT;
-    j->t += DT; j->next += DT;
+    if (p >= j->th2) j->over2 += TICK;
+    j->t += TICK; j->next += DT;
     if (j->next < (t = now()) - 0.1) j->next = t;
     sleep_until(j->next);
     return 1;
@@ -250,7 +255,7 @@ static int hold(Job *j, double secs, double drift)     /* drift in mmHg/s */
 
 /* One oscillometric monitor cycle: inflate above systolic, deflate past diastolic, dump. The cuff,
    pulses included, stays within the monitor's limit (300 mmHg adult, 150 neonatal). */
-static int cycle(Job *j, double *t0, double *t1)
+static int cycle(Job *j, long *t0, long *t1)
 {
     double top = fmin(j->S + 30 * j->k, ((j->adult ? 300 : 150) - 2.5 * j->pv) * j->k);
     double stop = fmax(j->D - 15 * j->k, 0);
@@ -263,12 +268,12 @@ static int cycle(Job *j, double *t0, double *t1)
 
 static void run_bp(Job *j)
 {
-    double t0, t1;
+    long t0, t1;
     if (!ramp(j, 0, DUMP) || !hold(j, FIRST, 0)) return;
     for (;;) {
         EMIT(j, BPCb, BUSY, 0, 0, 0, 0);
         if (!cycle(j, &t0, &t1)) return;
-        EMIT(j, BPCb, FINISH, j->peak, j->tpeak - t0, t1 - j->tpeak, t1 - t0);
+        EMIT(j, BPCb, FINISH, j->peak, seconds(j->tpeak - t0), seconds(t1 - j->tpeak), seconds(t1 - t0));
         if (!hold(j, GAP, 0)) return;
     }
 }
@@ -276,7 +281,7 @@ static void run_bp(Job *j)
 static void run_static(Job *j)
 {
     int i, s, last = -1;
-    double t0, t1;
+    long t0, t1;
     for (i = 0; i < j->n; i++) {
         if (!j->chk[i]) continue;
         last = i;
@@ -319,7 +324,7 @@ static void run_leak(Job *j)
 
 static void run_over(Job *j)
 {
-    double t0, t1, infl = 0, defl = 0;
+    long t0, t1, infl = 0, defl = 0;
     int s;
     if (j->infl) {
         EMIT(j, OverCb, BUSY, 0, 0, 0, 0, 0, 0, 0);
@@ -337,16 +342,16 @@ static void run_over(Job *j)
         defl = (j->tdown < 0 ? j->t : j->tdown) - j->tpeak;
     }
     done(j);
-    EMIT(j, OverCb, FINISH, 0, j->peak, infl, defl, infl + defl, j->over2, j->over1);
+    EMIT(j, OverCb, FINISH, 0, j->peak, seconds(infl), seconds(defl), seconds(infl + defl), seconds(j->over2), seconds(j->over1));
 }
 
 static void run_play(Job *j)
 {
-    double t0, x;
-    long i;
+    double x;
+    long i, t0;
     EMIT(j, PlayCb, BUSY, 0);
     if (!ramp(j, j->v[0], PUMP)) return;
-    for (t0 = j->t; (i = (long)(x = (j->t - t0) * j->fs)) < j->n - 1;) {
+    for (t0 = j->t; (i = (long)(x = seconds(j->t - t0) * j->fs)) < j->n - 1;) {
         j->p = j->v[i] + (j->v[i + 1] - j->v[i]) * (x - i);
         if (!step(j, j->p)) return;
     }

@@ -102,6 +102,7 @@ namespace PrivoTo.Tests
             Assert.Equal(new[] { ".csv", ".png", ".txt" }, saved.Select(Path.GetExtension).OrderBy(e => e));
             string[] csv = File.ReadAllLines(saved.Single(f => f.EndsWith(".csv")));
             Array.ForEach(saved, File.Delete);
+            Assert.Equal("MethodType, Default", csv[0]);
             Assert.Contains("Systolic (mmHg), 60", csv);
             Assert.Contains(csv, l => l.StartsWith(Utils.GetLangText("PeakPressure") + " (mmHg),"));
         }

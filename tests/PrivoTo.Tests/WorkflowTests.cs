@@ -184,7 +184,8 @@ namespace PrivoTo.Tests
                 Assert.Equal("4. " + Utils.GetLangText("LeakTestName"), App.Ui(() => App.Form.CollapsibleGroupControls[3].Text));
 
                 // Export, then import: the same list in kPa is refused and the list stays; the
-                // export comes back in its order with its settings.
+                // export comes back in its order with its settings, as the items showed them.
+                App.Ui(() => App.Find<NumericUpDown>(App.Form.MyContorls[2] as Control, "numHeartRate").Value = 75);
                 Begin(() => Own<Button>(asc, "btnExport").PerformClick());
                 ChooseFile(file);
                 Assert.True(App.WaitFor(() => File.Exists(file) && new FileInfo(file).Length > 0));
@@ -203,6 +204,7 @@ namespace PrivoTo.Tests
                     var s = (StaticPressureControl)App.Form.MyContorls[1];
                     Assert.False(App.Find<CheckBox>(s, "checkBoxStep2").Checked);
                     Assert.Equal(1m, App.Find<NumericUpDown>(s, "numDuration").Value);
+                    Assert.Equal(75m, App.Find<NumericUpDown>(App.Form.MyContorls[2] as Control, "numHeartRate").Value);
                 });
 
                 // Run the two static steps: the second starts when the first completes.
@@ -278,10 +280,20 @@ namespace PrivoTo.Tests
                 {
                     using (var result = new TestResultBaseControl(0))
                     {
-                        var pane = App.Descendants(result).OfType<PressureGraph>().First().GraphPane;
-                        Assert.Equal(new double[] { 30, 90, 10, 250 }, new[] { pane.XAxis.Scale.Min, pane.XAxis.Scale.Max, pane.YAxis.Scale.Min, pane.YAxis.Scale.Max });
+                        Assert.Equal(new double[] { 30, 90, 10, 250 }, Ranges(result));
                     }
                 });
+                // A stand-alone item, built at start-up, takes them at its next start.
+                var item = Open<StaticPressureControl>("menuStaticPressure");
+                App.Ui(() => App.Find<Button>(item, "btnStart").PerformClick());
+                try
+                {
+                    Assert.Equal(new double[] { 30, 90, 10, 250 }, App.Ui(() => Ranges(item.GetResultControl())));
+                }
+                finally
+                {
+                    App.Ui(() => App.Find<Button>(item, "btnStart").PerformClick());
+                }
             }
             finally
             {
@@ -341,6 +353,12 @@ namespace PrivoTo.Tests
             string txt = Path.Combine(Utils.RecordDataFolder(), name + ".txt");
             Assert.True(App.WaitFor(() => File.Exists(txt) && File.Exists(Path.ChangeExtension(txt, ".ann"))));
             return recorded.File = txt;
+        }
+
+        static double[] Ranges(TestResultBaseControl result)
+        {
+            var pane = App.Descendants(result).OfType<PressureGraph>().First().GraphPane;
+            return new[] { pane.XAxis.Scale.Min, pane.XAxis.Scale.Max, pane.YAxis.Scale.Min, pane.YAxis.Scale.Max };
         }
 
         /// <summary>

@@ -68,7 +68,7 @@ namespace MivoZa
                 case "BloodPressure":
                     BPCommon common = new BPCommon()
                     {
-                        MethodType = BPMethodType.OscStandard,
+                        MethodType = BPMethodType.Default,
                         Systolic = ToDouble(v[0]),
                         Diastolic = ToDouble(v[1]),
                         HeartRate = (uint)ToDouble(v[2]),

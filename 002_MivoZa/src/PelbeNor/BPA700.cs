@@ -162,7 +162,7 @@ namespace PelbeNor
         {
             // Only OscStandard is sent here as a bare BPCommon header. Linear envelopes need the
             // full BPEnvelopeCustomized layout and go through RunBPEnvelopeCustomized.
-            if (common.MethodType != BPMethodType.OscStandard)
+            if (common.MethodType != BPMethodType.Default)
             {
                 return false;
             }
@@ -479,7 +479,7 @@ namespace PelbeNor
         /// </summary>
         public static bool SaveBPAutoSequenceTest(BPCommon common, bool port1, bool port2, int order, BPTestCallback cb)
         {
-            if (common.MethodType != BPMethodType.OscStandard)
+            if (common.MethodType != BPMethodType.Default)
             {
                 return false;
             }

@@ -93,7 +93,7 @@ namespace PelbeNor
         InvalidVersion,
     };
 
-    public enum BPMethodType { Default, Linear, OscStandard = Default };
+    public enum BPMethodType { Default, Linear };
     #endregion
 
     #region Structure

@@ -629,13 +629,13 @@ namespace PrivoTo
         }
 
         /// <summary>
-        /// Converts the stored values to pressureUnit before copying them, so the setting is in the
-        /// requested unit. Values come from defaultParam and envelopeCustomized, not from the
-        /// controls. UpdataParameters is the step that copies the controls, including heart rate
-        /// and pulse volume, into them. Port2 is always false.
+        /// Copies the controls into defaultParam or envelopeCustomized, then converts them to
+        /// pressureUnit, so the setting is what the item shows, in the requested unit. Port2 is
+        /// always false.
         /// </summary>
         public BloodPressureSetting GetSetting(int pressureUnit)
         {
+            CopyControlsToParameters();
             SetPressureUnit(pressureUnit);
 
             BloodPressureSetting setting = new BloodPressureSetting();
@@ -935,6 +935,22 @@ namespace PrivoTo
         /// </summary>
         private void UpdataParameters()
         {
+            CopyControlsToParameters();
+
+            if (comboBoxWaveform.SelectedIndex == adult)
+            {
+                BPA700.SwitchToAdultMode(true);
+                BPA700.SwitchTo500mlMode(true);
+            }
+            else
+            {
+                BPA700.SwitchToAdultMode(false);
+                BPA700.SwitchTo500mlMode(false);
+            }
+        }
+
+        private void CopyControlsToParameters()
+        {
             if (comboBoxMethodType.SelectedIndex == (int)BPMethodType.Default)
             {
                 defaultParam.MethodType = (BPMethodType)comboBoxMethodType.SelectedIndex;
@@ -953,17 +969,6 @@ namespace PrivoTo
                 envelopeCustomized.Header.PulseVolume = (float)numPulseVolume.Value;
                 envelopeCustomized.Header.EnvelopSystolic = (float)numEnvelopeSystolic.Value;
                 envelopeCustomized.Header.EnvelopDiastolic = (float)numEnvelopeDiastolic.Value;
-            }
-
-            if (comboBoxWaveform.SelectedIndex == adult)
-            {
-                BPA700.SwitchToAdultMode(true);
-                BPA700.SwitchTo500mlMode(true);
-            }
-            else
-            {
-                BPA700.SwitchToAdultMode(false);
-                BPA700.SwitchTo500mlMode(false);
             }
         }
 

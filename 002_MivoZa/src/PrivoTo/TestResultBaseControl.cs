@@ -25,8 +25,6 @@ namespace PrivoTo
         private bool isExpanded;
         private bool onlyGraphMode;
         private int pressureUnit;
-        private double graphYAxisMin;
-        private double graphYAxisMax;
         private double[] refLineY = new double[2];
         private LineObj[] refLines = new LineObj[2];
 
@@ -50,10 +48,8 @@ namespace PrivoTo
             InitializeComponent();
             this.expandHeight = expandHeight;
 
-            // Axis ranges are read from settings once, at construction.
-            graphYAxisMin = Properties.Settings.Default.graphYAxisMin;
-            graphYAxisMax = Properties.Settings.Default.graphYAxisMax;
-            pressureGraph = new PressureGraph(Properties.Settings.Default.graphXAxisMin, Properties.Settings.Default.graphXAxisMax, graphYAxisMin, graphYAxisMax);
+            // Axis ranges come from the chart settings here and again at every start.
+            pressureGraph = new PressureGraph(Properties.Settings.Default.graphXAxisMin, Properties.Settings.Default.graphXAxisMax, Properties.Settings.Default.graphYAxisMin, Properties.Settings.Default.graphYAxisMax);
             pressureGraph.GraphPane.XAxis.Title.IsVisible = true;
             pressureGraph.GraphPane.YAxis.Title.IsVisible = true;
             pressureGraph.Dock = DockStyle.Fill;
@@ -116,9 +112,7 @@ namespace PrivoTo
         /// </summary>
         public void Start()
         {
-            pressureGraph.ResetAllCurve();
-            pressureGraph.ReturnToZero();
-            SetYRange();
+            ResetAllCurve();
             sampleTime = 0;
             updateGraphCounter = 0;
             lock (pressureLock)
@@ -202,10 +196,14 @@ namespace PrivoTo
             pressureGraph.Invalidate();
         }
 
+        /// <summary>
+        /// Clears the curve and returns the axes to the chart settings, which may have changed.
+        /// </summary>
         public void ResetAllCurve()
         {
             pressureGraph.ResetAllCurve();
-            pressureGraph.ReturnToZero();
+            pressureGraph.GraphPane.XAxis.Scale.Min = Properties.Settings.Default.graphXAxisMin;
+            pressureGraph.GraphPane.XAxis.Scale.Max = Properties.Settings.Default.graphXAxisMax;
             SetYRange();
         }
 
@@ -241,8 +239,8 @@ namespace PrivoTo
         private void SetYRange()
         {
             double factor = pressureUnit == (int)ParametersDefault.PressureUnit.kPa ? ParametersDefault.MMHG_TO_KPA : 1;
-            pressureGraph.GraphPane.YAxis.Scale.Min = Math.Floor(graphYAxisMin * factor);
-            pressureGraph.GraphPane.YAxis.Scale.Max = Math.Ceiling(graphYAxisMax * factor);
+            pressureGraph.GraphPane.YAxis.Scale.Min = Math.Floor(Properties.Settings.Default.graphYAxisMin * factor);
+            pressureGraph.GraphPane.YAxis.Scale.Max = Math.Ceiling(Properties.Settings.Default.graphYAxisMax * factor);
             pressureGraph.AxisChange();
             pressureGraph.Invalidate();
         }
