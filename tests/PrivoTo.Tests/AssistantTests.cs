@@ -25,6 +25,13 @@ namespace PrivoTo.Tests
             {
                 Assert.Equal(FreeItems, Items(ac, StandardAssistant.IEC_80601_2_30));
                 var standard = App.Find<ComboBox>(ac, "comboStandard");
+                // Cancel on the YY licence dialog leaves box and list on IEC.
+                App.Form.BeginInvoke(new MethodInvoker(() => standard.SelectedIndex = 1));
+                Assert.True(App.WaitFor(() => Application.OpenForms.OfType<ActivateLicenseForm>().Any()));
+                App.Ui(() => Application.OpenForms.OfType<ActivateLicenseForm>().First().DialogResult = DialogResult.Cancel);
+                Assert.True(App.WaitFor(() => !Application.OpenForms.OfType<ActivateLicenseForm>().Any()));
+                Assert.Equal(0, App.Ui(() => standard.SelectedIndex));
+                Assert.Equal(FreeItems, Items(ac, StandardAssistant.IEC_80601_2_30));
                 App.Form.BeginInvoke(new MethodInvoker(() => standard.SelectedIndex = 1));
                 Assert.True(App.WaitFor(() => Trial() && Items(ac, StandardAssistant.YY_9703_2_30).Length == 3));
                 Assert.Equal(FreeItems, Items(ac, StandardAssistant.YY_9703_2_30));
@@ -150,6 +157,42 @@ namespace PrivoTo.Tests
             }
             finally
             {
+                Close(ac);
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void BloodPressureIndicationEntriesAreCheckedAndSavedOnesLoadBack()
+        {
+            var ac = Open();
+            string path = Path.Combine(Path.GetTempPath(), "t16_result.bpastd");
+            try
+            {
+                // In a new viewer (the listed one has loaded the last results) the first rejected
+                // entry, systolic below diastolic, is refused and put back.
+                var fresh = Show(ac, App.Ui(() => Licensed("12_1_103")));
+                var sys = App.Find<NumericUpDown>(fresh, "numSystolic");
+                Assert.Equal(new decimal[] { 250, 150 }, App.Ui(() => new[] { sys.Value, App.Find<NumericUpDown>(fresh, "numDiastolic").Value }));
+                App.Form.BeginInvoke(new MethodInvoker(() => sys.Value = 100));
+                Assert.True(App.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")));
+                App.Ui(() => Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "MessageBoxForm").Close());
+                Assert.Equal(250m, App.Ui(() => sys.Value));
+
+                // Saved settings load back over others, unchecked against the values they replace.
+                var viewer = Show(ac, Free(ac, "12_1_103"));
+                sys = App.Find<NumericUpDown>(viewer, "numSystolic");
+                var dia = App.Find<NumericUpDown>(viewer, "numDiastolic");
+                App.Ui(() => { dia.Value = 75; sys.Value = 115; });
+                Call(ac, "SaveTestResultToFile", path, false);
+                App.Ui(() => { sys.Value = 250; dia.Value = 150; });
+                App.Form.BeginInvoke(new MethodInvoker(() => typeof(AssistantControl).GetMethod("LoadTestResultFromFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ac, new object[] { path })));
+                Assert.True(App.WaitFor(() => sys.Value == 115 && dia.Value == 75, 5000), State());
+                Assert.False(App.Ui(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")), State());
+            }
+            finally
+            {
+                App.Ui(() => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList().ForEach(f => f.Close()));
                 Close(ac);
                 File.Delete(path);
             }

@@ -599,9 +599,9 @@ namespace MivoZa
                     {
                         if ((new ActivateLicenseForm(PelbeNor.LicenceFeature.AssistantIEC80601_2_30, true) { TrialEnabled = true }.ShowDialog() == DialogResult.Cancel))
                         {
-                            // Cancelling the license dialog returns before the test list is
-                            // rebuilt, so the combo shows the new standard while the test list
-                            // still holds the previous standard's items.
+                            // Cancelling the license dialog keeps the test list, and the combo goes
+                            // back to the standard of the listed items.
+                            RestoreListedStandard();
                             return;
                         }
                     }
@@ -611,6 +611,7 @@ namespace MivoZa
                     {
                         if ((new ActivateLicenseForm(PelbeNor.LicenceFeature.AssistantYY9706_230_2_30, true) { TrialEnabled = true }.ShowDialog() == DialogResult.Cancel))
                         {
+                            RestoreListedStandard();
                             return;
                         }
                     }
@@ -631,6 +632,19 @@ namespace MivoZa
             ControlEx.AdjustDropDownWidth(comboTest);
             if (comboTest.Items.Count != 0)
                 comboTest.SelectedIndex = 0;
+        }
+
+        /// <summary>
+        /// Selects the standard of the listed items again without re-running the licence check;
+        /// with no items listed yet (the assistant is opening), the combo stays as it is.
+        /// </summary>
+        private void RestoreListedStandard()
+        {
+            if (comboTest.Items.Count == 0)
+                return;
+            comboStandard.SelectedIndexChanged -= new EventHandler(onStandardSelectedIndexChanged);
+            comboStandard.SelectedIndex = (int)((ITestController)comboTest.Items[0]).Standard;
+            comboStandard.SelectedIndexChanged += new EventHandler(onStandardSelectedIndexChanged);
         }
 
         private void onTestSelectedIndexChanged(object sender, EventArgs e)

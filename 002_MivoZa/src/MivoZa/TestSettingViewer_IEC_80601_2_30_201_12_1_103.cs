@@ -42,6 +42,9 @@ namespace MivoZa
         private double preDiastolic;
         private double preEnvelopeSys;
         private double preEnvelopeDias;
+        // Set while LoadTestResult writes the saved settings, which were accepted when saved and
+        // are not checked against the values they replace.
+        private bool loadingSettings;
 
         /// <summary>
         /// Two tables, one per patient group, indexed by the UtilConfig patient constants; each row
@@ -99,6 +102,13 @@ namespace MivoZa
 
             dataGridView.EndEditCell += new EventHandler(onEndEditCell);
             dataGridView.RemoveCell += new EventHandler(onRemoveCell);
+
+            // The boxes' own values are the first accepted ones, so a first rejected entry goes
+            // back to them.
+            this.preSystolic = (double)this.numSystolic.Value;
+            this.preDiastolic = (double)this.numDiastolic.Value;
+            this.preEnvelopeSys = (double)this.numEnvelopSystolic.Value;
+            this.preEnvelopeDias = (double)this.numEnvelopDiastolic.Value;
         }
 
         public BPTestCallback BloodPressureCallback { get { return this.bloodPressureCb; } }
@@ -452,13 +462,14 @@ namespace MivoZa
                 }
                 catch (Exception) { }
             }
+            loadingSettings = true;
             node = xmlRoot.SelectSingleNode("./TestResult/Settings/Setting[@name=\"Sys\"]");
             if (node != null)
             {
                 try
                 {
-                    // Setting Value raises ValueChanged, so a loaded pressure can still be
-                    // reverted by onBPParametersValueChanged.
+                    // Setting Value raises ValueChanged; while loadingSettings,
+                    // onBPParametersValueChanged only records the value as the last accepted one.
                     this.numSystolic.Value = decimal.Parse(node.InnerText);
                 }
                 catch (Exception) { }
@@ -490,6 +501,7 @@ namespace MivoZa
                 }
                 catch (Exception) { }
             }
+            loadingSettings = false;
 
             // some new case
             node = xmlRoot.SelectSingleNode("./TestResult/Settings/Setting[@name=\"NeonatalVerdict\"]");
@@ -727,7 +739,7 @@ namespace MivoZa
                     // The Tag of each pressure control (1, 2, 4 or 5) picks which one is reverted.
                     // A rejected change is put back to the last accepted value with the handler
                     // unhooked, so the revert does not run this check again.
-                    if(!Utils.CheckAssistantBloodPressure(type, 0, (double)numSystolic.Value, (double)numDiastolic.Value, PULSE_VOLUME[currentIndex], (double)numEnvelopSystolic.Value, (double)numEnvelopDiastolic.Value))
+                    if(!loadingSettings && !Utils.CheckAssistantBloodPressure(type, 0, (double)numSystolic.Value, (double)numDiastolic.Value, PULSE_VOLUME[currentIndex], (double)numEnvelopSystolic.Value, (double)numEnvelopDiastolic.Value))
                     {
                         ctr.ValueChanged -= onBPParametersValueChanged;
                         if (type == 1)

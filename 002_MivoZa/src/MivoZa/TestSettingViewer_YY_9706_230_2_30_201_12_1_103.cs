@@ -46,6 +46,9 @@ namespace MivoZa
         private double preDiastolic = 0.0;
         private double preEnvelopeSys = 0.0;
         private double preEnvelopeDias = 0.0;
+        // Set while LoadTestResult writes the saved settings, which were accepted when saved and
+        // are not checked against the values they replace.
+        private bool loadingSettings;
         private string neonatalVerdict = "";
         private string otherVerdict = "";
 
@@ -108,6 +111,13 @@ namespace MivoZa
             this.InitTable();
             this.dataGridView.EndEditCell += this.onEndEditCell;
             this.dataGridView.RemoveCell += this.onRemoveCell;
+
+            // The boxes' own values are the first accepted ones, so a first rejected entry goes
+            // back to them.
+            this.preSystolic = (double)this.numSystolic.Value;
+            this.preDiastolic = (double)this.numDiastolic.Value;
+            this.preEnvelopeSys = (double)this.numEnvelopSystolic.Value;
+            this.preEnvelopeDias = (double)this.numEnvelopDiastolic.Value;
         }
 
         #region interface
@@ -495,6 +505,7 @@ namespace MivoZa
                 {
                 }
             }
+            this.loadingSettings = true;
             System.Xml.XmlNode teSys = xmlRoot.SelectSingleNode("./TestResult/Settings/Setting[@name=\"Sys\"]");
             if (teSys != null)
             {
@@ -539,6 +550,7 @@ namespace MivoZa
                 {
                 }
             }
+            this.loadingSettings = false;
 
             System.Xml.XmlNode teNeonatalVerdict = xmlRoot.SelectSingleNode("./TestResult/Settings/Setting[@name=\"NeonatalVerdict\"]");
             if (teNeonatalVerdict != null)
@@ -847,7 +859,7 @@ namespace MivoZa
             }
             int i;
             int.TryParse(obj.ToString(), out i);
-            if (!Utils.CheckAssistantBloodPressure(i, 0, (double)this.numSystolic.Value, (double)this.numDiastolic.Value,
+            if (!this.loadingSettings && !Utils.CheckAssistantBloodPressure(i, 0, (double)this.numSystolic.Value, (double)this.numDiastolic.Value,
                 TestSettingViewer_YY_9706_230_2_30_201_12_1_103.PULSE_VOLUME[this.currentIndex], (double)this.numEnvelopSystolic.Value,
                 (double)this.numEnvelopDiastolic.Value))
             {
