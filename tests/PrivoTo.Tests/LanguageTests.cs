@@ -13,12 +13,15 @@ namespace PrivoTo.Tests
             var bp = App.Item<BPTestControl>();
             var systolic = App.Find<Label>(bp, "labelsystolic");
             var unit = App.Find<Label>(bp, "labelPressureUnit1");
+            var duration = App.Find<Label>(App.Item<StaticPressureControl>(), "labelDuration");
             try
             {
                 App.Ui(() => App.Menu("menuUnitKPa").PerformClick());
                 App.Ui(() => App.Menu("menuLanguageZhCN").PerformClick());
                 Assert.Equal("收缩压", App.Ui(() => systolic.Text));
                 Assert.Equal("血压", App.Ui(() => bp.Owner.Text));
+                Assert.Equal("测试", App.Ui(() => App.Menu("menuTest").Text));
+                Assert.Equal("每步持续时间", App.Ui(() => duration.Text));
                 // App.Ui runs under this thread's culture (Mono flows it with Invoke), as device
                 // callbacks marshalled to the UI thread do: the choice must reach them too.
                 Assert.Equal("泄漏测试", App.Ui(() => Utils.GetLangText("LeakTestName")));
@@ -31,6 +34,8 @@ namespace PrivoTo.Tests
                 App.Ui(() => App.Menu("menuUnitMmHg").PerformClick());
             }
             Assert.Equal("Systolic", App.Ui(() => systolic.Text));
+            Assert.Equal("Test", App.Ui(() => App.Menu("menuTest").Text));
+            Assert.Equal("Duration per step", App.Ui(() => duration.Text));
             Assert.Equal("Leak Test", App.Ui(() => Utils.GetLangText("LeakTestName")));
         }
 

@@ -389,7 +389,7 @@ namespace PrivoTo
             }
             ConnectChanged?.Invoke(this, new ConnectEventArgs(isConnected));
 
-            statusConnection.Text = isConnected ? "Connected" : "Disconnected";
+            statusConnection.Text = Utils.GetLangText(isConnected ? "Connected" : "Disconnected");
         }
 
         private void SetPressureUnit(int unit)
@@ -619,6 +619,18 @@ namespace PrivoTo
             {
                 m.Checked = (m == menu);
             }
+            // The menus take their texts from MainForm's resources; those of proper names
+            // (units, languages) have none and stay.
+            ComponentResourceManager res = new ComponentResourceManager(typeof(MainForm));
+            foreach (ToolStripMenuItem top in MainMenuStrip.Items.OfType<ToolStripMenuItem>())
+            {
+                res.ApplyResources(top, top.Name);
+                foreach (ToolStripItem m in top.DropDownItems)
+                {
+                    res.ApplyResources(m, m.Name);
+                }
+            }
+            statusConnection.Text = Utils.GetLangText(connected ? "Connected" : "Disconnected");
 
             foreach (ITestItem item in AllItems())
             {

@@ -71,6 +71,7 @@ namespace PrivoTo
                 Owner.Text = string.Format("{0}. {1}", Owner.ListIndex + 1, GetName());
             }
 
+            MainForm.Instance.RefreshResources(this, new ComponentResourceManager(typeof(StaticPressureControl)));
             btnStart.Text = Utils.GetLangText(testing ? "Stop" : "Start");
         }
 
