@@ -1,4 +1,6 @@
+using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 
 using Xunit;
 
@@ -40,6 +42,32 @@ namespace PrivoTo.Tests
                 App.Ui(() => App.Menu("menuUnitMmHg").PerformClick());
             }
             Assert.Equal((decimal)ParametersDefault.SystolicMax[0], App.Ui(() => systolic.Maximum));
+        }
+
+        [Fact]
+        public void AutoSequenceMenuRefusesWhileAnItemTestRuns()
+        {
+            Assert.True(App.WaitFor(() => App.Form.Connected));
+            App.Ui(() => App.Menu("menuStaticPressure").PerformClick());
+            var item = App.Item<StaticPressureControl>();
+            var sequence = App.Ui(() => App.Descendants(App.Form).OfType<AutoSequenceControl>().First());
+            App.Ui(() => App.Find<NumericUpDown>(item, "numDuration").Value = 30);
+            App.Ui(() => App.Find<Button>(item, "btnStart").PerformClick());
+            try
+            {
+                Assert.True(App.Ui(() => item.IsTesting()));
+                App.Form.BeginInvoke(new MethodInvoker(() => App.Menu("menuAutoSequence").PerformClick()));
+                Form box = null;
+                Assert.True(App.WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null, 10000));
+                Assert.Equal("A test is running.", App.Ui(() => (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box)));
+                App.Ui(() => box.Close());
+                Assert.False(App.Ui(() => sequence.Visible));
+                Assert.True(App.Ui(() => item.IsTesting()));
+            }
+            finally
+            {
+                App.Ui(() => item.StopTest());
+            }
         }
     }
 }

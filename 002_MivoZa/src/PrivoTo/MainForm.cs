@@ -531,6 +531,10 @@ namespace PrivoTo
 
         private void onAutoSequenceMenuClick(object sender, EventArgs e)
         {
+            if (IsBusy())
+            {
+                return;
+            }
             ShowAutoSequence(true);
         }
 
