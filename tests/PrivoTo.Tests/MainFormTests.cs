@@ -57,10 +57,7 @@ namespace PrivoTo.Tests
             {
                 Assert.True(App.Ui(() => item.IsTesting()));
                 App.Form.BeginInvoke(new MethodInvoker(() => App.Menu("menuAutoSequence").PerformClick()));
-                Form box = null;
-                Assert.True(App.WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null, 10000));
-                Assert.Equal("A test is running.", App.Ui(() => (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box)));
-                App.Ui(() => box.Close());
+                Assert.Equal("A test is running.", WorkflowTests.CloseMessage());
                 Assert.False(App.Ui(() => sequence.Visible));
                 Assert.True(App.Ui(() => item.IsTesting()));
             }

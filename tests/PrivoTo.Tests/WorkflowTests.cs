@@ -418,7 +418,7 @@ namespace PrivoTo.Tests
         }
 
         /// <summary>Closes the message box (a Form under Mono) and returns its text.</summary>
-        static string CloseMessage()
+        internal static string CloseMessage()
         {
             Form box = Dialog<Form>(f => f.GetType().Name == "MessageBoxForm");
             string text = App.Ui(() => (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
