@@ -29,8 +29,8 @@ namespace PrivoTo.Tests
                 App.Form.BeginInvoke(new MethodInvoker(() => standard.SelectedIndex = 1));
                 Assert.True(App.WaitFor(() => Application.OpenForms.OfType<ActivateLicenseForm>().Any()));
                 App.Ui(() => Application.OpenForms.OfType<ActivateLicenseForm>().First().DialogResult = DialogResult.Cancel);
-                Assert.True(App.WaitFor(() => !Application.OpenForms.OfType<ActivateLicenseForm>().Any()));
-                Assert.Equal(0, App.Ui(() => standard.SelectedIndex));
+                // The dialog leaves OpenForms before ShowDialog returns to the handler that resets the box.
+                Assert.True(App.WaitFor(() => !Application.OpenForms.OfType<ActivateLicenseForm>().Any() && standard.SelectedIndex == 0));
                 Assert.Equal(FreeItems, Items(ac, StandardAssistant.IEC_80601_2_30));
                 App.Form.BeginInvoke(new MethodInvoker(() => standard.SelectedIndex = 1));
                 Assert.True(App.WaitFor(() => Trial() && Items(ac, StandardAssistant.YY_9703_2_30).Length == 3));
