@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using PrivoTo;
+using Xunit;
 
 namespace PrivoTo.Tests
 {
@@ -106,6 +107,14 @@ namespace PrivoTo.Tests
         public static T Item<T>() where T : Control
         {
             return Ui(() => Descendants(Form).OfType<T>().First(c => !Form.MyContorls.Contains(c as ITestItem)));
+        }
+
+        /// <summary>The item shown as the user picks it from the Test menu, once connected.</summary>
+        public static T Open<T>(string menu) where T : Control, ITestItem
+        {
+            Assert.True(WaitFor(() => Form.Connected));
+            Ui(() => Menu(menu).PerformClick());
+            return Item<T>();
         }
 
         public static System.Collections.Generic.IEnumerable<Control> Descendants(Control root)

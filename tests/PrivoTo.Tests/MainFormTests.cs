@@ -47,9 +47,7 @@ namespace PrivoTo.Tests
         [Fact]
         public void AutoSequenceMenuRefusesWhileAnItemTestRuns()
         {
-            Assert.True(App.WaitFor(() => App.Form.Connected));
-            App.Ui(() => App.Menu("menuStaticPressure").PerformClick());
-            var item = App.Item<StaticPressureControl>();
+            var item = App.Open<StaticPressureControl>("menuStaticPressure");
             var sequence = App.Ui(() => App.Descendants(App.Form).OfType<AutoSequenceControl>().First());
             App.Ui(() => App.Find<NumericUpDown>(item, "numDuration").Value = 30);
             App.Ui(() => App.Find<Button>(item, "btnStart").PerformClick());

@@ -21,7 +21,7 @@ namespace PrivoTo.Tests
         [Fact]
         public void StaticPressureStepsHoldCountDownAndCompleteAndStopAborts()
         {
-            var item = Open<StaticPressureControl>("menuStaticPressure");
+            var item = App.Open<StaticPressureControl>("menuStaticPressure");
             App.Ui(() =>
             {
                 for (int i = 1; i <= StaticPressureControl.STEP_COUNT; i++)
@@ -67,7 +67,7 @@ namespace PrivoTo.Tests
         [Fact]
         public void BloodPressurePresetsRunShowResultsAndSaveFiles()
         {
-            var item = Open<BPTestControl>("menuBloodPressure");
+            var item = App.Open<BPTestControl>("menuBloodPressure");
             var waveform = App.Find<ComboBox>(item, "comboBoxWaveform");
             var preset = App.Find<ComboBox>(item, "comboBoxPreset");
             var systolic = App.Find<NumericUpDown>(item, "numSystolic");
@@ -110,7 +110,7 @@ namespace PrivoTo.Tests
         [Fact]
         public void BloodPressureOutOfRangeValuesAreCorrected()
         {
-            var item = Open<BPTestControl>("menuBloodPressure");
+            var item = App.Open<BPTestControl>("menuBloodPressure");
             var systolic = App.Find<NumericUpDown>(item, "numSystolic");
             var diastolic = App.Find<NumericUpDown>(item, "numDiastolic");
             var diastolicShift = App.Find<NumericUpDown>(item, "numEnvelopeDiastolic");
@@ -143,7 +143,7 @@ namespace PrivoTo.Tests
         [Fact]
         public void CustomizedEnvelopeNeedsTheLicence()
         {
-            var item = Open<BPTestControl>("menuBloodPressure");
+            var item = App.Open<BPTestControl>("menuBloodPressure");
             var method = App.Find<ComboBox>(item, "comboBoxMethodType");
 
             App.Form.BeginInvoke((Action)(() => method.SelectedIndex = (int)BPMethodType.Linear));
@@ -178,7 +178,7 @@ namespace PrivoTo.Tests
         [Fact]
         public void CustomizedEnvelopeIsEditedSentAndRun()
         {
-            var item = Open<BPTestControl>("menuBloodPressure");
+            var item = App.Open<BPTestControl>("menuBloodPressure");
             ManuallyAdjustEnvelopeForm form = App.Ui(() =>
             {
                 var f = new ManuallyAdjustEnvelopeForm(item.envelopeCustomized, item);
@@ -244,7 +244,7 @@ namespace PrivoTo.Tests
         [Fact]
         public void LeakCalibrationThenLeakTestShowsTheLeakage()
         {
-            var item = Open<LeakControl>("menuLeakTest");
+            var item = App.Open<LeakControl>("menuLeakTest");
             var calibration = App.Find<CheckBox>(item, "checkBoxCalibration");
             var rate = App.Find<NumericUpDown>(item, "numCalibration");
             App.Ui(() =>
@@ -274,7 +274,7 @@ namespace PrivoTo.Tests
         [Fact]
         public void FailedLeakCalibrationShowsItsMessage()
         {
-            var item = Open<LeakControl>("menuLeakTest");
+            var item = App.Open<LeakControl>("menuLeakTest");
             var rate = App.Find<NumericUpDown>(item, "numCalibration");
             App.Ui(() =>
             {
@@ -305,7 +305,7 @@ namespace PrivoTo.Tests
         [Fact]
         public void OverpressureRunsAndShowsItsValues()
         {
-            var item = Open<OverPressureControl>("menuOverpressureTest");
+            var item = App.Open<OverPressureControl>("menuOverpressureTest");
             App.Ui(() =>
             {
                 App.Find<CheckBox>(item, "checkBoxInflation").Checked = true;
@@ -327,7 +327,7 @@ namespace PrivoTo.Tests
         [Fact]
         public void UnitSwitchConvertsTheItemSettings()
         {
-            var stat = Open<StaticPressureControl>("menuStaticPressure");
+            var stat = App.Open<StaticPressureControl>("menuStaticPressure");
             var leak = App.Item<LeakControl>();
             var over = App.Item<OverPressureControl>();
             var bp = App.Item<BPTestControl>();
@@ -387,14 +387,6 @@ namespace PrivoTo.Tests
                 Assert.Equal(b.common, bp.GetSetting(0).common);
                 Assert.Equal((decimal)b.common.Systolic, App.Find<NumericUpDown>(bp, "numSystolic").Value);
             });
-        }
-
-        /// <summary>The item shown as the user picks it from the Test menu, once connected.</summary>
-        static T Open<T>(string menu) where T : Control, ITestItem
-        {
-            Assert.True(App.WaitFor(() => App.Form.Connected));
-            App.Ui(() => App.Menu(menu).PerformClick());
-            return App.Item<T>();
         }
 
         static void Click(Control item, string button)

@@ -72,7 +72,7 @@ namespace PrivoTo.Tests
         [Fact]
         public void PlayDataFromTheProgramShowsTheActivationDialogAndRefusesTheTrial()
         {
-            var item = Open<PlayDataControl>("menuPlayData");
+            var item = App.Open<PlayDataControl>("menuPlayData");
             Begin(() => App.Find<Button>(item, "btnStart").PerformClick());
             var form = Dialog<ActivateLicenseForm>();
             Assert.False(App.Ui(() => form.TrialEnabled || App.Find<Button>(form, "btnTrial").Visible));
@@ -101,7 +101,7 @@ namespace PrivoTo.Tests
                 double t = i / 100.0, p = 160 - 10 * t, s = Math.Max(0, Math.Sin(2 * Math.PI * 70 / 60 * t));
                 return string.Format(CultureInfo.InvariantCulture, "{0:0.###}, 0", p + 3 * Math.Exp(-Math.Pow((p - 100) / 25, 2)) * s * s);
             })));
-            var item = Open<PlayDataControl>("menuPlayData");
+            var item = App.Open<PlayDataControl>("menuPlayData");
             try
             {
                 // A file that cannot be converted is reported; nothing is loaded and nothing plays.
@@ -284,7 +284,7 @@ namespace PrivoTo.Tests
                     }
                 });
                 // A stand-alone item, built at start-up, takes them at its next start.
-                var item = Open<StaticPressureControl>("menuStaticPressure");
+                var item = App.Open<StaticPressureControl>("menuStaticPressure");
                 App.Ui(() => App.Find<Button>(item, "btnStart").PerformClick());
                 try
                 {
@@ -330,7 +330,7 @@ namespace PrivoTo.Tests
             {
                 return recorded.File;
             }
-            var item = Open<RecordData>("menuRecordData");
+            var item = App.Open<RecordData>("menuRecordData");
             var start = App.Ui(() => item.Controls.OfType<CustomButton>().First());
             App.Ui(() => start.PerformClick());
             Assert.True(App.Ui(() => item.IsTesting()));
@@ -389,13 +389,6 @@ namespace PrivoTo.Tests
             });
             Assert.True(App.WaitFor(() => !form.Visible));
             return shown;
-        }
-
-        static T Open<T>(string menu) where T : Control, ITestItem
-        {
-            Assert.True(App.WaitFor(() => App.Form.Connected));
-            App.Ui(() => App.Menu(menu).PerformClick());
-            return App.Item<T>();
         }
 
         /// <summary>Runs a, which may open a modal dialog, on the UI thread without waiting.</summary>
