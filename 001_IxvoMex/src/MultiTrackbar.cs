@@ -277,8 +277,8 @@ namespace IxvoMex
     /// </summary>
     private void SelectionRangeSlider_MouseDown(object sender, MouseEventArgs e)
     {
-      // Thumb 0 stays selected when no enabled thumb lies closer than the full range.
-      movingPin = 0;
+      // No thumb is selected when every thumb is disabled.
+      movingPin = -1;
       double pos;
       if (Vertical)
       {
@@ -295,8 +295,8 @@ namespace IxvoMex
         pos = (e.X - margin) * (Max - Min) / (Width - (margin * 2)) + Min;
       }
 
-      // A thumb must lie strictly closer than the full range to be picked.
-      double minDis = Max - Min;
+      // The nearest enabled thumb is picked.
+      double minDis = double.MaxValue;
       for (int i = 0; i < values.Length; i++)
       {
         double dis = Math.Abs(values[i].Value - pos);
@@ -317,7 +317,7 @@ namespace IxvoMex
     private void SelectionRangeSlider_MouseMove(object sender, MouseEventArgs e)
     {
       // Only a left-button drag moves a thumb.
-      if (e.Button != MouseButtons.Left) return;
+      if (e.Button != MouseButtons.Left || movingPin < 0) return;
 
       double pos;
       if (Vertical)
