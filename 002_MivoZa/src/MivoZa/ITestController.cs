@@ -94,9 +94,8 @@ namespace MivoZa
                     standardsRoot.AppendChild(standardRoot);
                 }
 
-                // The path starts with "//", so it searches the whole tree that standardRoot
-                // belongs to.
-                testControllers[i].SaveToDocument(xmlDoc, standardRoot.SelectSingleNode(@"//TestItems"));
+                // The path is relative, so it searches only the children of standardRoot.
+                testControllers[i].SaveToDocument(xmlDoc, standardRoot.SelectSingleNode(@"./TestItems"));
             }
 
             // The root is attached only after all controllers have written into it.
