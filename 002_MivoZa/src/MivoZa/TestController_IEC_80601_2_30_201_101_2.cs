@@ -24,8 +24,8 @@ namespace MivoZa
 		{
 			var testSetting = this.TestViewer as TestSettingViewer_IEC_80601_2_30_201_101_2;
 			(IAssistantDevice.Instance as AssistantDeviceBPA700).StaticPressureCallback = testSetting.StaticPressureCallback;
-			// This handler is added again on every run, so InvokeFinish fires once for each
-			// earlier run.
+			// The handler is removed before it is added, so it stays attached only once.
+			testSetting.TestCompleted -= onTestCompleted;
 			testSetting.TestCompleted += onTestCompleted;
 
 			testSetting.ClearResult();
