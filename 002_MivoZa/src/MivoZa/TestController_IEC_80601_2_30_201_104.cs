@@ -32,8 +32,10 @@ namespace MivoZa
 			var testSetting = this.TestViewer as TestSettingViewer_IEC_80601_2_30_201_104;
 
 			(IAssistantDevice.Instance as AssistantDeviceBPA700).bloodPressureCallback = testSetting.BloodPressureCallback;
-			// Both handlers are added on every run, so after several runs each event triggers the
-			// device more than once.
+			// Both handlers are removed before they are added, so each event triggers the device
+			// once however many runs there have been.
+			testSetting.TestCompleted -= onTestCompleted;
+			testSetting.TableSelected -= onTableSelecded;
 			testSetting.TestCompleted += onTestCompleted;
 			testSetting.TableSelected += onTableSelecded;
 
@@ -88,8 +90,7 @@ namespace MivoZa
 			var testSetting = this.TestViewer as TestSettingViewer_IEC_80601_2_30_201_104;
 			bool[] isAdult = new bool[] { false, true };
 			string[] tableName = new string[] { "Neonatal", "Other" };
-			// IsAdult is never set in this loop, so both tables get the same current values and
-			// only the name attribute differs.
+			// Each table is written with the patient group flag that matches its name.
 			for (int j = 0; j < isAdult.Length; ++j)
 			{
 				string xpath = string.Format("/Standards/Standard[@name=\"{0}\"]/TestItems/TestItem[@id=\"{1}\"]/{2}", StandardName, Id, XmlNodeName.ProcedureItems);
@@ -100,7 +101,7 @@ namespace MivoZa
 				xmlElement.SetAttribute("name", tableName[j]);
 
 				Dictionary<string, string> parasName = new Dictionary<string, string>();
-				parasName.Add("isAdult", testSetting.IsAdult ? "ON" : "OFF");
+				parasName.Add("isAdult", isAdult[j] ? "ON" : "OFF");
 				parasName.Add("systolic", testSetting.Systolic.ToString());
 				parasName.Add("diastolic", testSetting.Diastolic.ToString());
 				parasName.Add("envelopesys", testSetting.SystolicShift.ToString());
