@@ -30,8 +30,9 @@ namespace MivoZa
 			var testSetting = this.TestViewer as TestSettingViewer_IEC_80601_2_30_201_105_1;
 
 			(IAssistantDevice.Instance as AssistantDeviceBPA700).bloodPressureCallback = testSetting.BloodPressureCallback;
-			// This handler is added on every run, so repeated runs send each selection to the
-			// device several times.
+			// This handler is removed before it is added, so each selection is sent to the
+			// device once.
+			testSetting.TableSelected -= onTableSelecded;
 			testSetting.TableSelected += onTableSelecded;
 
 			// Here StartTest runs before the results are cleared and the buttons are locked.
