@@ -34,14 +34,15 @@ namespace MivoZa
 		}
 
 		/// <summary>
-		/// Each call adds another TableSelected handler, so after N runs one selection reaches the
-		/// device N times.
+		/// Each call leaves a single TableSelected handler attached, so one selection reaches the
+		/// device once however many runs have been made.
 		/// </summary>
 		public override void PreRun()
 		{
 			var testSetting = this.TestViewer as TestSettingViewer_IEC_80601_2_30_201_105_2;
 
 			(IAssistantDevice.Instance as AssistantDeviceBPA700).bloodPressureCallback = testSetting.BloodPressureCallback;
+			testSetting.TableSelected -= onTableSelecded;
 			testSetting.TableSelected += onTableSelecded;
 
 			testSetting.IndicateTest(true);
