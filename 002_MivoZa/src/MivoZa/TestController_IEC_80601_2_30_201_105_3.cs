@@ -31,8 +31,9 @@ namespace MivoZa
             
             TestSettingViewer_IEC_80601_2_30_201_105_3 setting = TestViewer as TestSettingViewer_IEC_80601_2_30_201_105_3;
             ((AssistantDeviceBPA700)IAssistantDevice.Instance).bloodPressureCallback = setting.BloodPressureCallback;
-            // The handler is added again on every PreRun and never removed, so repeated runs add
-            // more subscriptions.
+            // The handler is removed before it is added on every PreRun, so repeated runs keep a
+            // single subscription.
+            setting.TableSelected -= new TestSettingViewer_IEC_80601_2_30_201_105_3.TableSelectedHandler(onTableSelecded);
             setting.TableSelected += new TestSettingViewer_IEC_80601_2_30_201_105_3.TableSelectedHandler(onTableSelecded);
             setting.StartTest();
             // The result is cleared after the test starts and before the buttons are disabled.
