@@ -27,8 +27,9 @@ namespace MivoZa
         public override void PreRun()
         {
             var viewer = (this.TestViewer as TestSettingViewer_IEC_80601_2_30_201_12_1_105);
-            // Subscribed on every PreRun and never removed in PostRun, so each later run adds
-            // another handler and forwards each table selection once more.
+            // Removed before it is added on every PreRun, so each table selection is forwarded
+            // once however many runs there have been.
+            viewer.TableSelected -= onTableSelecded;
             viewer.TableSelected += onTableSelecded;
 
             viewer.IndicateTest(true);
