@@ -73,7 +73,7 @@ namespace MivoZa
 			testSetting.EnableAll();
 
 			Dictionary<string, string> parasName = new Dictionary<string, string>();
-			parasName.Add("pressures", string.Join("/", testSetting.Pressures));
+			parasName.Add("pressures", string.Join("/", testSetting.Pressures ?? new double[0]));
 			parasName.Add("measuretime", testSetting.MeasureTime.ToString());
 			FormatTextXmlProcedureItems(xmlElement, parasName);
 			xmlTestItem.AppendChild(xmlElement);
