@@ -28,6 +28,7 @@ namespace MivoZa
             // Uses the static pressure callback, so readings reach StaticPressureCallback and not
             // bloodPressureCallback.
             device.StaticPressureCallback = viewer.StaticPressureCallback;
+            viewer.TestCompleted -= onTestCompleted;
             viewer.TestCompleted += onTestCompleted;
 
             viewer.ClearResult();
