@@ -29,8 +29,9 @@ namespace MivoZa
             var viewer = (this.TestViewer as TestSettingViewer_YY_9706_230_2_30_201_104);
             AssistantDeviceBPA700 device = IAssistantDevice.Instance as AssistantDeviceBPA700;
             device.bloodPressureCallback = viewer.BloodPressureCallback;
-            // Subscribed on each PreRun and never detached, so completion calls InvokeFinish once
-            // per past run.
+            // Detached before subscribing so each event reaches its handler once per run.
+            viewer.TestCompleted -= onTestCompleted;
+            viewer.TableSelected -= onTableSelecded;
             viewer.TestCompleted += onTestCompleted;
             viewer.TableSelected += onTableSelecded;
 
@@ -85,8 +86,8 @@ namespace MivoZa
         {
             var viewer = this.TestViewer as TestSettingViewer_YY_9706_230_2_30_201_104;
 
-            // Unlike the sibling items, IsAdult is not set in the loop, so both saved elements
-            // carry the same current isAdult value and differ only in name.
+            // Unlike the sibling items, IsAdult is not set on the viewer in the loop; each saved
+            // element takes its isAdult value from bAdults.
             bool[] bAdults = { false, true };
             string[] names = { "Neonatal", "Other" };
             
@@ -100,7 +101,7 @@ namespace MivoZa
                 }
                 xmlElement.SetAttribute("name", names[i]);
                 Dictionary<string, string> tags = new Dictionary<string, string>();
-                tags.Add("isAdult", viewer.IsAdult ? "ON" : "OFF");
+                tags.Add("isAdult", bAdults[i] ? "ON" : "OFF");
                 tags.Add("systolic", viewer.Systolic.ToString());
                 tags.Add("diastolic", viewer.Diastolic.ToString());
                 tags.Add("envelopesys", viewer.SystolicShift.ToString());
