@@ -32,6 +32,7 @@ namespace MivoZa
             AssistantDeviceBPA700 device = IAssistantDevice.Instance as AssistantDeviceBPA700;
             // Replaces any callback left by another item, so readings go only to this viewer.
             device.bloodPressureCallback = viewer.BloodPressureCallback;
+            viewer.TableSelected -= onTableSelecded;
             viewer.TableSelected += onTableSelecded;
             
             viewer.IndicateTest(true);
