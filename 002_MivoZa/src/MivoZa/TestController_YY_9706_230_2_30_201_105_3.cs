@@ -37,6 +37,7 @@ namespace MivoZa
             // Assigning rather than adding means only the viewer of the item that is about to run
             // receives pressure readings.
             device.bloodPressureCallback = viewer.BloodPressureCallback;
+            viewer.TableSelected -= onTableSelecded;
             viewer.TableSelected += onTableSelecded;
 
             viewer.StartTest();
