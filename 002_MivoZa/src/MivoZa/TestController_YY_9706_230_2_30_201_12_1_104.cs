@@ -28,7 +28,7 @@ namespace MivoZa
 
             ((AssistantDeviceBPA700)IAssistantDevice.Instance).bloodPressureCallback = viewer.BloodPressureCallback;
 
-            // These += lines run on every PreRun with no matching removal in PostRun.
+            // These += lines run on every PreRun; PostRun removes them again.
             viewer.TestCompleted += onTestCompleted;
             viewer.TableSelected += onTableSelecded;
 
@@ -46,6 +46,9 @@ namespace MivoZa
             viewer.IndicateTest(false);
             viewer.EnableModify(true);
             viewer.StopTest();
+
+            viewer.TestCompleted -= onTestCompleted;
+            viewer.TableSelected -= onTableSelecded;
         }
 
         public override ProcedureItem[] ProcedureItem
