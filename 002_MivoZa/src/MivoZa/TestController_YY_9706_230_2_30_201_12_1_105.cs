@@ -31,8 +31,9 @@ namespace MivoZa
             TestSettingViewer_YY_9706_230_2_30_201_12_1_105 viewer
                 = TestViewer as TestSettingViewer_YY_9706_230_2_30_201_12_1_105;
 
-            // A new handler is added on every PreRun and never removed in PostRun, so repeated
-            // runs add repeated subscriptions.
+            // The handler is removed before it is added on every PreRun, so repeated runs keep a
+            // single subscription.
+            viewer.TableSelected -= new TestSettingViewer_YY_9706_230_2_30_201_12_1_105.TableSelectedHandler(onTableSelecded);
             viewer.TableSelected += new TestSettingViewer_YY_9706_230_2_30_201_12_1_105.TableSelectedHandler(onTableSelecded);
             viewer.IndicateTest(true);
             viewer.ClearResult();
