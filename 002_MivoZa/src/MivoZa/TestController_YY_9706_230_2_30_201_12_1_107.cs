@@ -85,6 +85,7 @@ namespace MivoZa
             // Saved by position: table attribute i gets names[i], so this order must follow the
             // table numbers in the template, 0 to 3.
             string[] tables = { "BStartValues", "AStartValues", "AEndValues", "BEndValues" };
+            bool originalIsAdult = viewer.IsAdult;
             bool[] bAdults = { false, true };
             string[] names = { "Neonatal", "Other" };
             for (int i = 0; i < tables.Length; i++)
@@ -98,6 +99,7 @@ namespace MivoZa
                     {
                         // A missing table node stops the save, so later tables and patient types
                         // are not written.
+                        viewer.IsAdult = originalIsAdult;
                         return;
                     }
 
@@ -105,7 +107,7 @@ namespace MivoZa
                     // elements.
                     xmlElement.SetAttribute("name", string.Format("{0}_{1}", tables[i], names[index]));
                     // Set before the values are read, because Systolic, Diastolic and the other
-                    // values may depend on the patient type; the viewer is left adult afterwards.
+                    // values may depend on the patient type; the original type is restored afterwards.
                     viewer.IsAdult = bAdults[index];
                     Dictionary<string, string> tags = new Dictionary<string, string>();
                     tags.Add("isAdult", bAdults[index] ? "ON" : "OFF");
@@ -120,6 +122,7 @@ namespace MivoZa
                     xmlTestItem.AppendChild(xmlElement);
                 }
             }
+            viewer.IsAdult = originalIsAdult;
         }
 
         private void onTableChange(object sender, EventArgs e)
