@@ -334,7 +334,7 @@ namespace MivoZa
             for (int i = 0; i < this.dataGridView.RowCount; i++)
             {
                 // Any text other than "Fail", including blank or "Pass", is drawn in black.
-                if (this.dataGridView.Rows[i].Cells[this.colError.Name].Value.ToString() == "Fail")
+                if (Convert.ToString(this.dataGridView.Rows[i].Cells[this.colError.Name].Value) == "Fail")
                 {
                     this.dataGridView.Rows[i].Cells[this.colError.Name].Style.ForeColor = Color.Red;
                 }
