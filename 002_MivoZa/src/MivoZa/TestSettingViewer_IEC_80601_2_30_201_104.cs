@@ -608,7 +608,9 @@ namespace MivoZa
                 {"Single Mode",btnSingleMode.Checked.ToString()},
             };
 
+            EnableEvents(false);
             dataGridView.Rows.Clear();
+            EnableEvents(true);
 
             //Node字串
             string resultNode = "./TestResult/Results[@name=\"{0}\"]/Result";
