@@ -230,7 +230,7 @@ namespace MivoZa
                         }
                     }
                 }
-                return IsAdult == false ? systolic[(int)UtilConfig.AssistantNenotal] : systolic[(int)UtilConfig.AssistantAdult];
+                return IsAdult == false ? systolic[(int)RadioIndex.radioNeonatalNormal] : systolic[(int)RadioIndex.radioOtherNormal];
             }
         }
 
@@ -256,7 +256,7 @@ namespace MivoZa
                         }
                     }
                 }
-                return IsAdult == false ? diastolic[(int)UtilConfig.AssistantNenotal] : diastolic[(int)UtilConfig.AssistantAdult];
+                return IsAdult == false ? diastolic[(int)RadioIndex.radioNeonatalNormal] : diastolic[(int)RadioIndex.radioOtherNormal];
             }
         }
 
@@ -399,11 +399,11 @@ namespace MivoZa
         public void StopTest()
         {
             timer.Stop();
-            // A single-fault run that ended without producing its own result writes its current
-            // timings here, once.
+            // A single-fault run that ended without producing its own result is calculated and
+            // written here, once.
             if ((condiction == (int)Condition.SingleFault) && isSingleFaultCalculate == false)
             {
-                UpdateResultText();
+                CalculateResult();
                 isSingleFaultCalculate = true;
             }
             // The result grid is stored into the current table first. The curve is saved to the
@@ -1022,7 +1022,7 @@ namespace MivoZa
 
         private void CalcSingleFaultResult()
         {
-            if (deflatedTime - deflatedTime >= deflatedRemainTime)
+            if (deflatedTime >= deflatedRemainTime)
             {
                 error = "Fail";
                 return;
@@ -1090,6 +1090,10 @@ namespace MivoZa
                 return false;
             }
             int maxIndex = limitPressureList.IndexOf(limitPressureList.Max());
+            if (maxIndex <= 1)
+            {
+                return false;
+            }
             List<double> topAfterPeakPressureList = limitPressureList.GetRange(1, maxIndex - 1);
             List<double> lastPressureList = limitPressureList.GetRange(maxIndex, limitPressureList.Count - maxIndex);
 
@@ -1320,8 +1324,10 @@ namespace MivoZa
             string singleFaultStr = "single fault<" + deflatedRemainTime.ToString();
 
             // This runs for every CheckedChanged, including the one for the button being
-            // unchecked. The switch work below runs only when the index actually changed.
+            // unchecked. The result grid is stored for the case it shows on every call; the switch
+            // work below runs only when the index actually changed.
             previousTableIndex = currentIndex;
+            SaveValuesTable(tables[currentIndex]);
             // 检查哪个radio按键被按下，
             if (btnNeonatalNormal.Checked)
             {
