@@ -78,6 +78,7 @@ namespace MivoZa
             dataGridView.Rows.Add(new object[] { "", "Neonatal" });
             dataGridView.Rows.Add(new object[] { "", "Other" });
 
+            timer.SynchronizingObject = this;
             timer.Resolution = 100; // 100ms          
             // Both handlers add Period/1000 s per tick (0.01 s here), so the counters stay in
             // seconds if this changes.
@@ -295,6 +296,7 @@ namespace MivoZa
         {
             outputCounter = 0.0;
             outputTotalTime = 0.0;
+            deflatedTimes.Clear();
             timer.Start();
             InitCounter();
             running = true;
@@ -462,7 +464,7 @@ namespace MivoZa
                 {
                     List<TableData> dataList = playZoneData[tableIndex];
                     // Stored rows are overwritten in file order and extra rows are appended.
-                    // Stored rows beyond the file's count are kept.
+                    // Stored rows beyond the file's count are removed after the loop.
                     if (dataList.Count <= playZoneItemIndex)
                     {
                         dataList.Add(new TableData(PLAY_ZONE_COL_LEN));
@@ -484,6 +486,8 @@ namespace MivoZa
                    
                     playZoneItemIndex++;
                 }
+                if (playZoneItemIndex > 0 && playZoneData[tableIndex].Count > playZoneItemIndex)
+                    playZoneData[tableIndex].RemoveRange(playZoneItemIndex, playZoneData[tableIndex].Count - playZoneItemIndex);
             }
 
             // The neonatal table is shown, and previousTableIndex is set to match it so the next
@@ -553,6 +557,7 @@ namespace MivoZa
                     LoadPlayZoneTable(tableIndex);
                 }
             }
+            LoadPlayZoneTable(currentTableIndex);
         }
 
         private void ResetPlayZoneChoosen(int tableIndex)
