@@ -802,7 +802,7 @@ namespace MivoZa
             if (!IsNormal)
                 TestCompleted(this, null);
 
-            if(error == "Fail")
+            else if(error == "Fail")
             {
                 TestCompleted(this, null);
             }
@@ -1273,7 +1273,7 @@ namespace MivoZa
                 {
                     List<TableData> tb = playZoneData[i];
                     // Rows are overwritten in place and added as needed; rows beyond the loaded
-                    // count are kept.
+                    // count are removed after the loop.
                     if(tb.Count <= index)
                     {
                         tb.Add(new TableData(PLAY_ZONE_COL_LEN));
@@ -1292,6 +1292,8 @@ namespace MivoZa
                     
                     ++index;
                 }
+                if (index > 0)
+                    playZoneData[i].RemoveRange(index, playZoneData[i].Count - index);
                 keyValue = itemNameList.ElementAt(i);
                 if (bool.Parse(keyValue.Value))
                 {
@@ -1312,6 +1314,10 @@ namespace MivoZa
             // Saving the just-emptied grid clears the stored results of both tables.
             SaveValuesTable(tables[(int)Condition.Normal]);
             SaveValuesTable(tables[(int)Condition.SingleFault]);
+            if (!IsNormal)
+            {
+                InitSingleFaultTable();
+            }
         }
 
         private void SaveValuesTable(List<object> values)
