@@ -386,6 +386,7 @@ namespace MivoZa
                     }
                     ++index;
                 }
+                if (index > 0 && tables[i].Count > index) { tables[i].RemoveRange(index, tables[i].Count - index); }
                 // Only the table of the checked patient type goes into the grid. The other stays
                 // in tables until the type is switched.
                 if (bool.Parse(radioNames.ElementAt(i).Value))
@@ -420,6 +421,7 @@ namespace MivoZa
                 this.dataGridView.Rows[0].Cells[DISPLAY_SYS].Value = "";
                 this.dataGridView.Rows[0].Cells[DISPLAY_DIAS].Value = "";                
                 this.dataGridView.Rows[0].Cells[RESULT_DISPLAY].Value = "";
+                this.dataGridView.Rows[0].Cells[RESULT_ALARM].Value = "";
                 this.dataGridView.Rows[0].Cells["ColPulseVolume"].Value = PULSE_VOLUME[(int)rb.Tag];
                 SaveValuesTable(tables[(int)rb.Tag]);
             }
@@ -609,7 +611,7 @@ namespace MivoZa
             }
 
             // Choosing No Display blanks both indicated values.
-            if (e.ColumnIndex == RESULT_DISPLAY && (e.RowIndex >= 0) && this.dataGridView.Rows[e.RowIndex].Cells[RESULT_DISPLAY].Value.ToString() == DISPLAY_ITEM[1])
+            if (e.ColumnIndex == RESULT_DISPLAY && (e.RowIndex >= 0) && this.dataGridView.Rows[e.RowIndex].Cells[RESULT_DISPLAY].Value != null && this.dataGridView.Rows[e.RowIndex].Cells[RESULT_DISPLAY].Value.ToString() == DISPLAY_ITEM[1])
             {
                 dataGridView.Rows[e.RowIndex].Cells[DISPLAY_SYS].Value = "";
                 dataGridView.Rows[e.RowIndex].Cells[DISPLAY_DIAS].Value = "";
