@@ -401,13 +401,14 @@ namespace MivoZa
                     }
                     ++i;
                 }
+                tableData[tableIndex].RemoveRange(i, tableData[tableIndex].Count - i);
 
                 // Only the table whose radio button is checked is shown. previousTableIndex is
                 // synced with it so the next EndEdit does not treat this as a table switch.
                 if (bool.Parse(dctNames.ElementAt(tableIndex).Value))
                 {
-                    LoadValuesTable(tableIndex);
                     previousTableIndex = currentIndex = tableIndex;
+                    LoadValuesTable(tableIndex);
                 }
             }
 
@@ -850,7 +851,7 @@ namespace MivoZa
             int row = dataGridView.GetCurrentRowIndex();
             if (col == ACTUAL_PRESSURE)
             {
-                double.TryParse(dataGridView.CurrentCell.Value.ToString(), out temp);
+                double.TryParse(Convert.ToString(dataGridView.CurrentCell.Value), out temp);
                 // Zero is allowed and treated as no pressure. Any other value outside
                 // StaticPressureMin..Max is cleared, and the row is unticked and locked.
                 if (temp != 0 &&
