@@ -322,12 +322,14 @@ namespace MivoZa
             // black or "(Fail)" in red, and the verdict is kept for SaveTestResult.
             if(clean && adult == UtilConfig.AssistantAdult)
             {
+                this.otherVerdict = null;
                 this.radioBtnOther.Text = "Other";
                 this.radioBtnOther.ForeColor = System.Drawing.Color.Black;
                 return;
             }
             if (clean && adult == UtilConfig.AssistantNenotal)
             {
+                this.neonatalVerdict = null;
                 this.radioBtnNeonatal.Text = "Neonatal";
                 this.radioBtnNeonatal.ForeColor = System.Drawing.Color.Black;
                 return;
@@ -537,6 +539,7 @@ namespace MivoZa
                 {
                     return true;
                 }
+                tables[i].Clear();
                 int j = 0;
                 foreach (XmlElement item in iLastResults)
                 {
