@@ -181,7 +181,7 @@ namespace MivoZa
         }
 
         /// <summary>
-        /// Can be called from the abort timer tick. The times are computed before the curve and the
+        /// Can be posted to the UI thread from the abort timer tick. The times are computed before the curve and the
         /// grid text are stored into the current row.
         /// </summary>
         public void StopTest()
@@ -302,11 +302,11 @@ namespace MivoZa
                     return true;
                 }
 
+                playZoneData[tableIndex].Clear();
                 int rowIndex = 0;
                 foreach (XmlElement xmlPlayZoneResult in xmlPlayZoneResults)
                 {
-                    // Existing rows are overwritten in order, and a row is added only when the XML
-                    // has more rows than the list.
+                    // The list was cleared above, so a new row is added for each row in the XML.
                     List<TableData> rows = playZoneData[tableIndex];
                     if (rows.Count <= rowIndex)
                     {
@@ -732,13 +732,13 @@ namespace MivoZa
                 }
             }
 
-            int resultIndex = list.IndexOf(nearValue) + offSet;
+            int resultIndex = list.IndexOf(nearValue);
             if(resultIndex < 0)
             {
                 return timeList.Last();
             }
 
-            return timeList[resultIndex];
+            return timeList[resultIndex + offSet];
         }
 
         /// <summary>
@@ -879,7 +879,8 @@ namespace MivoZa
 
             if (abortCounter > T_DEFLATION_RUNSPEED)
             {
-                StopTest();
+                timer.Stop();
+                BeginInvoke(new MethodInvoker(StopTest));
                 return;
             }
 
