@@ -278,7 +278,7 @@ namespace MivoZa
             {
                 dataGridView.Rows.Add(new object[] {
                     bool.Parse(xmlItem.GetAttribute("enable")),
-                    int.Parse(xmlItem.GetAttribute("name")),
+                    double.Parse(xmlItem.GetAttribute("name")),
                     xmlItem.GetAttribute("expected"),
                     xmlItem.InnerText
                 });
