@@ -722,7 +722,14 @@ namespace MivoZa
                         }));
 
                     }
+                    return;
                 }
+            }
+
+            if (dataGridView.InvokeRequired)
+            {
+                dataGridView.BeginInvoke(new Action(UpdateTestBackColor));
+                return;
             }
 
             int[] rows2 = rowType[isAdult ? UtilConfig.AssistantAdult : UtilConfig.AssistantNenotal];
