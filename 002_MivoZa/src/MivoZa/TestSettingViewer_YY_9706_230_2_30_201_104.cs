@@ -501,7 +501,9 @@ namespace MivoZa
 
             //TestResult Table Loading
             XmlNodeList xmlNodeList;
+            EnableEvents(false);
             dataGridView.Rows.Clear();
+            EnableEvents(true);
             for (int i = 0; i < TABLE_COUNT; i++)
             {
                 string xpath = "./TestResult/Results[@name=\"{0}\"]/Result";
