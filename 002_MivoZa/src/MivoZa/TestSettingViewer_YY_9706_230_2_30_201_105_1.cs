@@ -63,7 +63,7 @@ namespace MivoZa
         /// <summary>
         /// One entry per case, in table order: 70/40 for the neonatal cases, 120/80 for the others.
         /// InitPlayZoneTable and ClearAllPlayZoneTableData index by case; the getters index by
-        /// UtilConfig values.
+        /// the normal case of the patient type.
         /// </summary>
         private static int[] systolic = new int[] { 70, 70, 120, 120 };
         private static int[] diastolic = new int[] { 40, 40, 80, 80 };
@@ -205,8 +205,8 @@ namespace MivoZa
                     }
                 }
 
-                if (IsAdult == false) return systolic[UtilConfig.AssistantNenotal];
-                else return systolic[UtilConfig.AssistantAdult];
+                if (IsAdult == false) return systolic[(int)RadioIndex.radioNeonatalNormal];
+                else return systolic[(int)RadioIndex.radioOtherNormal];
             }
         }
 
@@ -232,8 +232,8 @@ namespace MivoZa
                     }
                 }
 
-                if (IsAdult == false) return diastolic[UtilConfig.AssistantNenotal];
-                else return diastolic[UtilConfig.AssistantAdult];
+                if (IsAdult == false) return diastolic[(int)RadioIndex.radioNeonatalNormal];
+                else return diastolic[(int)RadioIndex.radioOtherNormal];
             }
         }
 
@@ -380,7 +380,7 @@ namespace MivoZa
             if (condiction == 1 && isSingleFaultCalculate == false)
             {
                 //计算结果
-                UpdateResultText();
+                CalculateResult();
                 isSingleFaultCalculate = true;
             }
 
@@ -749,9 +749,10 @@ namespace MivoZa
             string singleFault = "single fault<30";
 
             // CheckedChanged fires for each radio whose state flips, so one switch can run this
-            // more than once. The save-and-reload below happens only on the call where the index
-            // actually changes.
+            // more than once. The result grid is stored for the case it shows on every call; the
+            // curve save and reload below happen only on the call where the index actually changes.
             previousTableIndex = currentIndex;
+            SaveValuesTable(tables[currentIndex]);
 
             // 获取当前点击的结果表格
             if (btnNeonatalNormal.Checked)
@@ -1196,7 +1197,7 @@ namespace MivoZa
         {
             //未进入线性放气阶段后判定为false
             //线性放气阶段时间一直在更新 ， 只是在到指定时间降压， 只保存数据
-            if (deflatedTime - deflatedTime >= deflatedRemainTime)
+            if (deflatedTime >= deflatedRemainTime)
             {
                 error = "Fail";
                 return;
@@ -1271,6 +1272,7 @@ namespace MivoZa
 
             var maxPressure = limitPressureList.Max();
             var maxPressureIdx = limitPressureList.IndexOf(maxPressure);
+            if (maxPressureIdx < 2) return false;
 
             List<double> low = limitPressureList.GetRange(1, maxPressureIdx - 1);
             List<double> high = limitPressureList.GetRange(maxPressureIdx,
