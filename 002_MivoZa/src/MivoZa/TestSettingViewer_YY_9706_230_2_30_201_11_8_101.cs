@@ -262,11 +262,11 @@ namespace MivoZa
             }
             // //BpaTestResult/Results/Result
             XmlNodeList singleResults = xmlRoot.SelectNodes("./TestResult/Results/Result");
-            if (singleResults == null)
+            if (singleResults == null || singleResults.Count == 0)
                 return true;
 
-            // SelectNodes gives an empty list rather than null when nothing matches, so a result
-            // block with no Result nodes leaves the grid with no rows. Rows are rebuilt in file
+            // SelectNodes gives an empty list rather than null when nothing matches, so an empty
+            // list also leaves the grid as it was. Rows are rebuilt in file
             // order, and that order decides which row is neonatal and which is the other mode.
             dataGridView.Rows.Clear();
 
@@ -399,6 +399,11 @@ namespace MivoZa
         /// <param name="totalTime">总耗时</param>
         private void BPTestHandler(BPAStatus status, double peakPressure, double inflatableTime, double deflationTime, double totalTime)
         {           
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new BPTestCallback(BPTestHandler), status, peakPressure, inflatableTime, deflationTime, totalTime);
+                return;
+            }
             // Only a finished test writes a value. Progress and other statuses leave the row
             // untouched.
             if (status == BPAStatus.Finish)
