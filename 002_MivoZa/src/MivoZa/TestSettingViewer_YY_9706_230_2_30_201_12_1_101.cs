@@ -516,6 +516,10 @@ namespace MivoZa
                     }
                     j++;
                 }
+                if (j > 0 && tables[i].Count > j)
+                {
+                    tables[i].RemoveRange(j, tables[i].Count - j);
+                }
 
                 // Only the table of the checked button is shown. Both indices point at it so the
                 // next EndEdit saves the grid back into the same table.
@@ -556,6 +560,7 @@ namespace MivoZa
                 dataGridView.Rows[0].Cells[DISPLAY_SYS].Value = "";
                 dataGridView.Rows[0].Cells[DISPLAY_DIAS].Value = "";
                 dataGridView.Rows[0].Cells[RESULT_DISPLAY].Value = "";
+                dataGridView.Rows[0].Cells[RESULT_ALARM].Value = "";
 
                 dataGridView.Rows[0].Cells["ColPulseVolume"].Value = PULSE_VOLUME[(int)bt.Tag];
 
@@ -740,7 +745,7 @@ namespace MivoZa
 
             // 当修改为 无显示 时，清空当前行的指示值
             if (e.ColumnIndex == RESULT_DISPLAY && e.RowIndex >= 0 &&
-                    dataGridView.Rows[e.RowIndex].Cells[RESULT_DISPLAY].Value.ToString() == DISPLAY_ITEM[1])
+                    Convert.ToString(dataGridView.Rows[e.RowIndex].Cells[RESULT_DISPLAY].Value) == DISPLAY_ITEM[1])
             {
                 // Clearing these runs the block above again, which keeps the no-display item since
                 // both are then blank.
