@@ -334,13 +334,14 @@ namespace MivoZa
         }
 
         /// <summary>
-        /// Any adult value other than AssistantAdult updates the Neonatal caption. With clean, only
-        /// the caption is reset and the verdict string is left unchanged.
+        /// Any adult value other than AssistantAdult updates the Neonatal caption. With clean, the
+        /// caption and the verdict string are reset.
         /// </summary>
         private void SetVerdict(int adult, bool pass, bool clean = false)
         {
             if (clean && adult == UtilConfig.AssistantAdult)
             {
+                this.otherVerdict = "";
                 this.radioBtnOther.Text = "Other";
                 this.radioBtnOther.ForeColor = Color.Black;
                 return;
@@ -348,6 +349,7 @@ namespace MivoZa
 
             if (clean && adult == UtilConfig.AssistantNenotal)
             {
+                this.neonatalVerdict = "";
                 this.radioBtnNeonatal.Text = "Neonatal";
                 this.radioBtnNeonatal.ForeColor = Color.Black;
                 return;
@@ -595,11 +597,11 @@ namespace MivoZa
                     return true;
                 }
 
+                this.tables[i].Clear();
                 int index = 0;
                 foreach (System.Xml.XmlElement xmlNode in ls)
                 {
-                    // Stored rows are overwritten in place and appended as needed. Rows beyond
-                    // those in the file are kept.
+                    // The stored table was cleared above, so each row in the file is appended.
                     if (this.tables[i].Count <= index)
                     {
                         this.tables[i].Add(new object[TestSettingViewer_YY_9706_230_2_30_201_12_1_103.DATA_END]);
