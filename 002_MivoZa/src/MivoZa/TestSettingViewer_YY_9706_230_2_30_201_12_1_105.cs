@@ -265,8 +265,9 @@ namespace MivoZa {
 				}
 
 				int i = 0;
-				// Existing entries are overwritten in place and new ones appended, while stored
-				// entries beyond the saved count remain. The check attribute must be "True" or
+				this.playZoneData[j].Clear();
+				// The stored entries are cleared and rebuilt from the saved ones, in order.
+				// The check attribute must be "True" or
 				// "False", as SaveTestResult writes it, or bool.Parse throws.
 				foreach (XmlElement playZoneResult in playZoneResults) {
 					List<TableData> playZone = this.playZoneData[j];
@@ -610,7 +611,7 @@ namespace MivoZa {
 					value = p;
 				}
 			}
-			int index = list.IndexOf(value) + startIndex;
+			int index = (list.IndexOf(value) < 0) ? -1 : list.IndexOf(value) + startIndex;
 
 			if (index < 0) return this.timeList.Last();
 			return this.timeList[index];
@@ -719,7 +720,8 @@ namespace MivoZa {
 			if (this.timeCounter == 0) return;
 
 			if (this.abortCounter > timeout) {
-				this.StopTest();
+				this.timer.Stop();
+				this.BeginInvoke(new MethodInvoker(this.StopTest));
 				return;
 			}
 
