@@ -217,8 +217,8 @@ namespace MivoZa
                 // Cells 0 to 3 are enable, pressure, measured and displayed. LoadTestResult reads
                 // them back in that order.
                 string enable = dataGridView.Rows[i].Cells[0].Value.ToString();
-                // Saved as the name attribute and read back with int.Parse, so this cell must hold
-                // integer text for the file to reload.
+                // Saved as the name attribute and read back with double.Parse, so this cell must hold
+                // numeric text for the file to reload.
                 string name = dataGridView.Rows[i].Cells[1].Value.ToString();
                 string expected = dataGridView.Rows[i].Cells[2].Value == null ? "" : dataGridView.Rows[i].Cells[2].Value.ToString();
                 string indicated = dataGridView.Rows[i].Cells[3].Value == null ? "" : dataGridView.Rows[i].Cells[3].Value.ToString();
@@ -289,7 +289,7 @@ namespace MivoZa
                 dataGridView.Rows.Add(new object[]
                 {
                     bool.Parse(item.GetAttribute("enable")),
-                    int.Parse(item.GetAttribute("name")),
+                    double.Parse(item.GetAttribute("name")),
                     item.GetAttribute("expected"),
                     item.InnerText                   
                 });
