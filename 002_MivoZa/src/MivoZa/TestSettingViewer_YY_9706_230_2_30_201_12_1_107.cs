@@ -600,7 +600,7 @@ namespace MivoZa
             {
                 sum += values[i];
             }
-            dataGridView.Rows[rowIndex].Cells["colMeans"].Value = Math.Round((sum / (double)values.Count), roundDigits).ToString("0.0000");
+            dataGridView.Rows[rowIndex].Cells["colMeans"].Value = values.Count == 0 ? null : Math.Round((sum / (double)values.Count), roundDigits).ToString("0.0000");
             // With a single value there is no sample deviation, so the cell is cleared.
             if (values.Count > 1)
             {
@@ -754,13 +754,22 @@ namespace MivoZa
             }
             // The measured reading cell is greyed and emptied, and the cell before it is set back
             // to white.
-            foreach (int index in rowType[isAdult ? UtilConfig.AssistantAdult : UtilConfig.AssistantNenotal])
+            int markCol = testColIndex;
+            int[] markRows = rowType[isAdult ? UtilConfig.AssistantAdult : UtilConfig.AssistantNenotal];
+            Action mark = () =>
             {
-                dataGridView.Rows[index].Cells[testColIndex + 1].Style.BackColor = Color.White;
-                dataGridView.Rows[index].Cells[testColIndex + 2].Style.BackColor = SystemColors.Control;
-                dataGridView.Rows[index].Cells[testColIndex + 2].Value = null;
-            }
-            dataGridView.Invalidate();
+                foreach (int index in markRows)
+                {
+                    dataGridView.Rows[index].Cells[markCol + 1].Style.BackColor = Color.White;
+                    dataGridView.Rows[index].Cells[markCol + 2].Style.BackColor = SystemColors.Control;
+                    dataGridView.Rows[index].Cells[markCol + 2].Value = null;
+                }
+                dataGridView.Invalidate();
+            };
+            if (dataGridView.InvokeRequired)
+                dataGridView.BeginInvoke(mark);
+            else
+                mark();
 
         }
 
