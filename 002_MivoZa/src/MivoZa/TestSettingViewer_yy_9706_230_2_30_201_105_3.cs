@@ -1041,7 +1041,7 @@ namespace MivoZa
                     TestCompleted(this, null);
                 }
                     
-                if (error == "Fail")
+                else if (error == "Fail")
                 {
                     TestCompleted(this, null);
                 }
@@ -1152,7 +1152,7 @@ namespace MivoZa
                 dataGridView.Rows[0].Cells["colInflate"].Value = values[1];
                 dataGridView.Rows[0].Cells["colDeflate"].Value = values[2];
                 dataGridView.Rows[0].Cells["colError"].Value = values[3];
-                if (values[3].ToString().Contains("Pass"))
+                if (Convert.ToString(values[3]).Contains("Pass"))
                     dataGridView.Rows[0].Cells["colError"].Style.ForeColor = Color.Black;
                 else
                     dataGridView.Rows[0].Cells["colError"].Style.ForeColor = Color.Red;
@@ -1465,6 +1465,8 @@ namespace MivoZa
                     data.colValue[6] = result.GetAttribute("observedResult");
                     counter++;
                 }
+                if (counter > 0)
+                    tableData.RemoveRange(counter, tableData.Count - counter);
                 if (bool.Parse(dictSettings2.ElementAt(i).Value))
                 {
                     // 要載入的playZone索引。
@@ -1488,6 +1490,10 @@ namespace MivoZa
             // current mode's.
             SaveValuesTable(tables[0]);
             SaveValuesTable(tables[1]);
+            if (!IsNormal)
+            {
+                InitSingleFaultTable();
+            }
         }
 
         public void ItemBeSelected()
