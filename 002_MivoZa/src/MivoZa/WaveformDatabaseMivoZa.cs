@@ -136,7 +136,7 @@ namespace MivoZa
 
         public void SaveToFile(int[] offset, string filePath)
         {
-            string[] values = new string[TotalNumberOfSignals];
+            string[] values = new string[ChannelNumber];
             try
             {
                 using (StreamWriter file = new StreamWriter(filePath))
@@ -145,14 +145,14 @@ namespace MivoZa
                     // decimal comma would collide with the field separator.
                     file.WriteLine(SampleRate);
                     file.WriteLine(waveformSignal[0].Length);
-                    file.WriteLine(TotalNumberOfSignals);
+                    file.WriteLine(ChannelNumber);
 
                     file.WriteLine(string.Join(",", ChannelText));
 
                     int dataCount = waveformSignal[0].Length;
                     for (int i = 0; i < dataCount; i++)
                     {
-                        for (int j = 0; j < TotalNumberOfSignals; j++)
+                        for (int j = 0; j < ChannelNumber; j++)
                             values[j] = string.Format("{0:0.#####}", waveformSignal[j][(i + offset[j]) % dataCount]);
                         file.WriteLine(string.Join(",", values));
                     }
