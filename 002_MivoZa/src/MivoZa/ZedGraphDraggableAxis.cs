@@ -166,7 +166,7 @@ namespace MivoZa
 
                 // The next move is measured from here, so each step is relative to the last one
                 // applied.
-                StartPoint = e.Location;
+                StartPoint = ptMouse;
                 StartMax = graphControl.GraphPane.XAxis.Scale.Max;
                 StartMin = graphControl.GraphPane.XAxis.Scale.Min;
 
@@ -194,7 +194,7 @@ namespace MivoZa
                 graphControl.GraphPane.YAxis.Scale.Max = StartMax + shift * PointUnit;
                 graphControl.GraphPane.YAxis.Scale.Min = StartMin + shift * PointUnit;
 
-                StartPoint = e.Location;
+                StartPoint = ptMouse;
                 StartMax = graphControl.GraphPane.YAxis.Scale.Max;
                 StartMin = graphControl.GraphPane.YAxis.Scale.Min;
 
