@@ -102,6 +102,7 @@ namespace MivoZa
             dataGridView.Rows.Add("", "新生儿模式");
             dataGridView.Rows.Add("", "其他任意模式");
 
+            timer.SynchronizingObject = this;
             timer.Resolution = 100;
             timer.Period = 10;
             // Both handlers run on each tick in this order: onOutputTimer counts time above
@@ -116,6 +117,8 @@ namespace MivoZa
                     this.playZoneData.Add(new List<TableData>());
                 }
                 this.InitPlayZoneTable();
+                this.LoadPlayZoneTable(this.currentTableIndex);
+                this.previousTableIndex = this.currentTableIndex;
             }
 
             // InitPlayZoneTable has loaded at least one row, so row 0 exists here.
@@ -360,6 +363,7 @@ namespace MivoZa
         {
             outputCounter = 0;
             outputTotalTime = 0;
+            deflatedTimes.Clear();
             this.timer.Start();
             this.InitCounter();
             this.running = true;
@@ -542,6 +546,10 @@ namespace MivoZa
                     rowData.colValue[DIASTOLIC_SHIFT_POSITION] = node.GetAttribute("diastolicShift");
                     rowData.colValue[OBSERVED_RESULT] = node.GetAttribute("observedResult");
                     ++rowIndex;
+                }
+                if (rowIndex > 0 && playZoneData[tableIndex].Count > rowIndex)
+                {
+                    playZoneData[tableIndex].RemoveRange(rowIndex, playZoneData[tableIndex].Count - rowIndex);
                 }
             }
             this.LoadPlayZoneTable(UtilConfig.AssistantNenotal);
