@@ -567,6 +567,7 @@ namespace PelbeNor
             // error code at once. The caller's ref arrays are left unchanged in that case.
             if (new_out_PT == IntPtr.Zero)
             {
+                Marshal.FreeHGlobal(PTptr);
                 return err;
             }
 
@@ -658,6 +659,7 @@ namespace PelbeNor
 
             if (new_out_PT == IntPtr.Zero)
             {
+                Marshal.FreeHGlobal(PTptr);
                 return err;
             }
 
@@ -727,8 +729,10 @@ namespace PelbeNor
                                                                     out new_out_PPAmplitude, out new_out_valleysIndex,
                                                                     out new_out_peaksIndex, ref parameters);
 
-            if (PTptr == IntPtr.Zero || PPptr == IntPtr.Zero)
+            if (new_out_PPAmplitude == IntPtr.Zero || new_out_valleysIndex == IntPtr.Zero || new_out_peaksIndex == IntPtr.Zero)
             {
+                Marshal.FreeHGlobal(PTptr);
+                Marshal.FreeHGlobal(PPptr);
                 return err;
             }
 
