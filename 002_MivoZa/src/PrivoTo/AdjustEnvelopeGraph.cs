@@ -429,11 +429,11 @@ namespace PrivoTo
                 {
                     if (Items[i].Handler != null)
                     {
-                        // Values are clamped to the visible axis range and then rounded to whole
-                        // numbers before going to the handler.
+                        // Values are clamped to the visible axis range and then rounded (pressure to
+                        // the unit's decimal places, percent to whole numbers) before going to the handler.
                         pressure = Math.Max(GraphPane.XAxis.Scale.Min, Math.Min(GraphPane.XAxis.Scale.Max, pressure));
                         percent = Math.Max(GraphPane.YAxis.Scale.Min, Math.Min(GraphPane.YAxis.Scale.Max, percent));
-                        Items[i].Handler(Math.Round(pressure), Math.Round(percent));
+                        Items[i].Handler(Math.Round(pressure, MainForm.Instance.CurrentPressureUnit), Math.Round(percent));
                     }
                     break;
                 }
