@@ -151,6 +151,9 @@ namespace PrivoTo {
             GC.Collect();
 
             if (items.Count == 0) {
+                Controls.Add(gapLeftPanel);
+                Controls.Add(gapRightPanel);
+                gapLeftPanel.Controls.Remove(dragger);
                 return;
             }
 
@@ -194,7 +197,7 @@ namespace PrivoTo {
 
             foreach (MivoZa.CollapsibleGroupBox item in MainForm.Instance.CollapsibleGroupControls) {
                 int index = item.ListIndex;
-                if (item.Expanded && index != selectedIndex) {
+                if (item.Expanded && index < (isDraging ? movingIndex : selectedIndex)) {
                     y += MainForm.Instance.collapsibleHeightDefault[MainForm.Instance.MyContorls[index].GetTestType()] - itemHeight;
                 }
             }
@@ -296,6 +299,7 @@ namespace PrivoTo {
             int y = index * (UtilConfig.GroupBoxDefaultHeight + gapUnit);
             dragger.Location = new Point(dragger.Location.X, y);
             selectedIndex = index;
+            UpdateDragger();
         }
 
         // Event when item started to drag
@@ -324,9 +328,10 @@ namespace PrivoTo {
             // the row pitch of 56. A dragger at 112 with e.Y 10 gives slot 2.
             movingIndex = ((e.Y + sendPan.Location.Y) - marginTop) / (itemHeight + spacingY);
 
-            if (e.Y + VerticalScroll.Value > dragger.Top + dragger.Height / 2) {
+            if (((e.Y + sendPan.Location.Y) - marginTop) % (itemHeight + spacingY) > itemHeight / 2) {
                 movingIndex++;
             }
+            movingIndex = Math.Max(movingIndex, 0);
 
             // Dropping in the slot directly above or below the selected item would leave it where
             // it is, so neither slot counts as a drop target.
