@@ -421,14 +421,14 @@ namespace PrivoTo
         private void onConnectChanged(object sender, EventArgs e)
         {
             // Any change in connection leaves save-to-device mode. Start and Save then follow the
-            // connection state.
+            // connection state and need at least one item.
             if (btnDone.Visible)
             {
                 this.btnCancel.PerformClick();
             }
 
-            this.btnStart.Enabled = MainForm.Instance.Connected;
-            this.btnSaveToDevice.Enabled = MainForm.Instance.Connected;
+            this.btnStart.Enabled = MainForm.Instance.Connected && MainForm.Instance.MyContorls.Count > 0;
+            this.btnSaveToDevice.Enabled = MainForm.Instance.Connected && MainForm.Instance.MyContorls.Count > 0;
         }
 
         private void onAddClick(object sender, EventArgs e)
@@ -556,14 +556,10 @@ namespace PrivoTo
             MainForm.Instance.ReorderContols();
             autoSequenceBox.UpdateSeqItems(MainForm.Instance.CollapsibleGroupControls, MainForm.Instance.MyContorls);
 
-            // Start stays disabled after an import while disconnected or when the file held no
+            // Start is disabled after an import while disconnected or when the file held no
             // items.
-            if (MainForm.Instance.Connected &&
-                MainForm.Instance.MyContorls.Count > 0)
-            {
-                btnStart.Enabled = true;
-                btnSaveToDevice.Enabled = true;
-            }
+            btnStart.Enabled = MainForm.Instance.Connected && MainForm.Instance.MyContorls.Count > 0;
+            btnSaveToDevice.Enabled = btnStart.Enabled;
         }
 
         private void onExportClick(object sender, EventArgs e)
