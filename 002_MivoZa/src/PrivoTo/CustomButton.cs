@@ -22,6 +22,7 @@ namespace PrivoTo
             // Each tick toggles the dot, so a 500 ms period gives one visible, one hidden phase
             // per second.
             timer.Period = 500;
+            timer.SynchronizingObject = this;
             timer.Tick += onTimer;
         }
 
