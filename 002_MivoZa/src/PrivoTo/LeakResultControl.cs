@@ -55,19 +55,20 @@ namespace PrivoTo
                 labelPressureUnit.Text = "kPa / min";
             }
 
-            // A cleared, empty display is skipped, so it is not turned into 0 on a unit switch.
-            if (currentUnit != prePressureUnit && labelLeakRate.Text != "") // 单位发生变化
+            // An empty saved text is skipped, and a cleared display stays empty on a unit switch.
+            if (currentUnit != prePressureUnit && leakRateText != "") // 单位发生变化
             {
                 try
                 {
                     double leakRate;
                     // If the text does not parse, leakRate stays 0.
-                    double.TryParse(labelLeakRate.Text, out leakRate);
+                    double.TryParse(leakRateText, out leakRate);
                     ParametersDefault.SwitchPressureUnit(ref leakRate, currentUnit);
                     // The converted rate is clamped to the range 0 to LeakRate[currentUnit].
                     if (leakRate > ParametersDefault.LeakRate[currentUnit]) { leakRate = ParametersDefault.LeakRate[currentUnit]; }
                     if (leakRate < 0) { leakRate = 0; }
-                    labelLeakRate.Text = leakRate.ToString();
+                    leakRateText = leakRate.ToString();
+                    if (labelLeakRate.Text != "") { labelLeakRate.Text = leakRateText; }
                 }
                 catch { }
             }
