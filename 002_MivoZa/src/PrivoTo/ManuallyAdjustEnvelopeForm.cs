@@ -908,7 +908,15 @@ namespace PrivoTo
             {
                 return;
             }
-            LoadParameter(importFileDialog.FileName);
+            try
+            {
+                LoadParameter(importFileDialog.FileName);
+            }
+            catch (Exception)
+            {
+                Program.ShowMessageBox(this, "Import failed.", "Oscillation Shape",
+                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
         }
         private void onExportClick(object sender, EventArgs e)
         {
