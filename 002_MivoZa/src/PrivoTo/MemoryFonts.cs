@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Globalization;
 using System.Linq;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 // ##### USAGES #####
@@ -19,6 +20,7 @@ namespace PrivoTo
         [DllImport("gdi32.dll", EntryPoint = "AddFontMemResourceEx")]
         private static extern IntPtr AddFontMemResourceEx(IntPtr pbFont, uint cbFont, IntPtr pdv, [System.Runtime.InteropServices.In] ref uint pcFonts);
         private static PrivateFontCollection pfc { get; set; }
+        private static readonly List<IntPtr> fontBuffers = new List<IntPtr>();
         static MemoryFonts()
         {
             if (pfc == null)
@@ -37,8 +39,8 @@ namespace PrivoTo
             // cFonts receives how many fonts were installed.
             AddFontMemResourceEx(fontPtr, (uint)fontResource.Length, IntPtr.Zero, ref cFonts);
             pfc.AddMemoryFont(fontPtr, fontResource.Length);
-            // Freed right after both calls, so the memory is not kept for the program's lifetime.
-            Marshal.FreeCoTaskMem(fontPtr);
+            // Kept for the program's lifetime, because the font collection reads from this memory while fonts are used.
+            fontBuffers.Add(fontPtr);
             fontPtr = IntPtr.Zero;
         }
 
