@@ -43,7 +43,7 @@ namespace PrivoTo
         public static double[] EnvelopeMin = { -20, -2.6 };
         public static double[] EnvelopePressureMax = { 360, 47.949999 };
         public static double[] EnvelopePressureMin = { 0, 0 };
-        public static double[] LeakCalibration = { 100, 133.1849999 };
+        public static double[] LeakCalibration = { 100, 13.349999 };
         public static double[] LeakRate = { 999, 133.1849999 };
         public static double[] Threshold1Max = { 400, 53.349999 };
         public static double[] Threshold1Min = { 2, 0.2 };
