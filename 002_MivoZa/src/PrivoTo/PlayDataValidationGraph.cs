@@ -243,6 +243,10 @@ namespace PrivoTo {
         #region "Private"
 
         protected override void Dispose(bool disposing) {
+            if (disposing) {
+                MainForm.Instance.PressureChanged -= new System.EventHandler<PressureEventArgs>(onPressureChangedEvent);
+                updataGraphTimer.Stop();
+            }
             if (disposing && (components != null)) {
                 components.Dispose();
             }
