@@ -26,6 +26,7 @@ namespace MivoZa
             // Overwrites the device's single callback so only this viewer gets pressure updates
             // during the run.
             device.bloodPressureCallback = viewer.BloodPressureCallback;
+            viewer.TableSelected -= onTableSelecded;
             viewer.TableSelected += onTableSelecded;
 
             viewer.StartTest();
