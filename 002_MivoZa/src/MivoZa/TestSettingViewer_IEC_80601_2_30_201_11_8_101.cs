@@ -277,11 +277,10 @@ namespace MivoZa
             }
 
             XmlNodeList nodeList0 = xmlRoot.SelectNodes("./TestResult/Results/Result");
-            if (nodeList0 != null)
+            if (nodeList0 != null && nodeList0.Count > 0)
             {
                 // This also removes the two rows built in the constructor, so the grid ends up
-                // with one row per saved Result. An empty list leaves no rows, and the row-indexed
-                // members then fail.
+                // with one row per saved Result. An empty list leaves the grid as it was.
                 this.dataGridView.Rows.Clear();
                 foreach (XmlElement node1 in nodeList0)
                 {
@@ -350,6 +349,11 @@ namespace MivoZa
 
         private void BPTestHandler(BPAStatus status, double peakPressure, double inflatableTime, double deflationTime, double totalTime)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new BPTestCallback(BPTestHandler), new object[] { status, peakPressure, inflatableTime, deflationTime, totalTime });
+                return;
+            }
             if (status == BPAStatus.Finish)
             {
                 // The result goes to the row recorded by the last IndicateTest(true), not the
