@@ -268,12 +268,12 @@ namespace MivoZa
 				}
 			}
 			XmlNodeList xmlNodeList = xmlRoot.SelectNodes("./TestResult/Results/Result");
-			if (xmlNodeList == null)
+			if (xmlNodeList == null || xmlNodeList.Count == 0)
 			{
 				return true;
 			}
 			// Rows are rebuilt from the file. If there are no Result elements, the grid is left
-			// empty.
+			// as it was.
 			this.dataGridView.Rows.Clear();
 			foreach (XmlElement xmlElement in xmlNodeList)
 			{
@@ -338,6 +338,11 @@ namespace MivoZa
 
 		private void BPTestHandler(BPAStatus status, double peakPressure, double inflatableTime, double deflationTime, double totalTime)
 		{
+			if (this.InvokeRequired)
+			{
+				BeginInvoke(new BPTestCallback(BPTestHandler), status, peakPressure, inflatableTime, deflationTime, totalTime);
+				return;
+			}
 			if (status == BPAStatus.Finish)
 			{
 				// The value is stored as a double. CalculateError converts it and sets the
