@@ -265,7 +265,7 @@ namespace MivoZa
                 }
             }
             XmlNodeList nodes = xmlRoot.SelectNodes("./TestResult/Results/Result");
-            if (nodes == null)
+            if (nodes == null || nodes.Count == 0)
             {
                 return true;
             }
@@ -330,6 +330,11 @@ namespace MivoZa
 
         private void BPTestHandler(BPAStatus status, double peakPressure, double inflatableTime, double deflationTime, double totalTime)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new BPTestCallback(BPTestHandler), new object[] { status, peakPressure, inflatableTime, deflationTime, totalTime });
+                return;
+            }
             if (status == BPAStatus.Finish)
             {
                 // Writes to the row captured when the test started, so changing the selection
