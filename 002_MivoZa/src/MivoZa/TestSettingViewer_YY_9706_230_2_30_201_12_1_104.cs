@@ -436,7 +436,7 @@ namespace MivoZa
            
 
             XmlNodeList xmlResults = xmlRoot.SelectNodes("./TestResult/Results/Result");
-            if (xmlResults == null)
+            if (xmlResults == null || xmlResults.Count == 0)
             {
                 return true;
             }
@@ -562,6 +562,11 @@ namespace MivoZa
 
         private void BPTestHandler(BPAStatus status, double peakPressure, double inflatableTime, double deflationTime, double totalTime)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new BPTestCallback(BPTestHandler), new object[] { status, peakPressure, inflatableTime, deflationTime, totalTime });
+                return;
+            }
             if (status == BPAStatus.Finish)
             {
                 // Rounding happens before judging: 149.96 becomes 150 and passes the neonatal
