@@ -338,7 +338,7 @@ namespace MivoZa
 
 
             XmlNodeList xmlResultssNodes = xmlRoot.SelectNodes("./TestResult/Results/Result");
-            if (xmlResultssNodes == null)
+            if (xmlResultssNodes == null || xmlResultssNodes.Count == 0)
             {
                 return true;
             }
@@ -500,6 +500,11 @@ namespace MivoZa
         /// <param name="totalTime">耗时</param>
         private void BPTestHandler(PelbeNor.BPAStatus status, double peakPressure, double inflatableTime, double deflationTime, double totalTime)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new PelbeNor.BPTestCallback(this.BPTestHandler), new object[] { status, peakPressure, inflatableTime, deflationTime, totalTime });
+                return;
+            }
             if (status == PelbeNor.BPAStatus.Finish)
             {
                 // Only the Finish status is handled. The peak is rounded to one decimal, and the
