@@ -383,7 +383,8 @@ namespace MivoZa
                 int k = 0;
                 foreach (XmlElement resultNode in resultNodes)
                 {
-                    // Grows the stored table as needed and overwrites rows in place.
+                    // Grows the stored table as needed and overwrites rows in place. Rows past
+                    // the last loaded one are removed after the loop.
                     if (tableData[i].Count <= k)
                     {
                         tableData[i].Add(new TableData(RESULT_VERDIC));
@@ -396,13 +397,14 @@ namespace MivoZa
                     }
                     k++;
                 }
+                tableData[i].RemoveRange(k, tableData[i].Count - k);
                 // The flagged table becomes both current and previous, since no radio Click fires
                 // during load.
                 if (bool.Parse(settings.ElementAt(i).Value))
                 {                    
-                    LoadValuesTable(i);
                     currentIndex = i;
                     previousTableIndex = i;
+                    LoadValuesTable(i);
                 }
             }
             // Recomputes error and verdict from the loaded values and saves the grid into the
@@ -763,7 +765,7 @@ namespace MivoZa
             //设定值失去焦点处理
             if (columnIndex == ACTUAL_PRESSURE)
             {
-                double.TryParse(dataGridView.CurrentCell.Value.ToString(), out actualPressure);
+                double.TryParse(Convert.ToString(dataGridView.CurrentCell.Value), out actualPressure);
                 // Zero is allowed and means no setting. Any other value outside StaticPressureMin
                 // to StaticPressureMax is cleared, and its row is unticked and locked.
                 if (actualPressure != 0 &&
