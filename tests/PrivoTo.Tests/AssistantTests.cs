@@ -90,6 +90,23 @@ namespace PrivoTo.Tests
         }
 
         [Fact]
+        public void ClearAllGivesTheOtherPatientItsOwnDefaults()
+        {
+            var ac = Open();
+            try
+            {
+                var viewer = (TestSettingViewer_IEC_80601_2_30_201_105_1)Show(ac, Free(ac, "105_1"));
+                App.Ui(() => App.Find<RadioButton>(viewer, "btnOtherNormal").Checked = true);
+                App.Ui(() => viewer.ClearAll());
+                Assert.Equal(new[] { 120, 80 }, App.Ui(() => new[] { viewer.Systolic, viewer.Diastolic }));
+            }
+            finally
+            {
+                Close(ac);
+            }
+        }
+
+        [Fact]
         public void StaticPressureItemEndsItselfWithItsVerdict()
         {
             var ac = Open();
@@ -159,6 +176,31 @@ namespace PrivoTo.Tests
             {
                 Close(ac);
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void FractionalActualPressureSavesAndLoadsBack()
+        {
+            var ac = Open();
+            var item = App.Ui(() => Licensed("12_1_106"));
+            try
+            {
+                var rows = App.Ui(() => App.Find<DataGridView>(Show(ac, item), "dataGridView").Rows);
+                App.Ui(() => rows[0].Cells["colActual"].Value = 22.5);
+                var doc = new XmlDocument();
+                doc.LoadXml("<Standards><Standard><TestItems/></Standard></Standards>");
+                ((XmlElement)doc.SelectSingleNode("//Standard")).SetAttribute("name", item.StandardName);
+                App.Ui(() => item.SaveTestResult(doc, doc.SelectSingleNode("//TestItems")));
+                App.Ui(() => item.ClearAll());
+
+                Assert.True(App.Ui(() => item.LoadTestResult(doc)));
+                Assert.Equal(22.5, App.Ui(() => rows[0].Cells["colActual"].Value));
+            }
+            finally
+            {
+                Close(ac);
+                App.Ui(() => item.FreeResource());
             }
         }
 

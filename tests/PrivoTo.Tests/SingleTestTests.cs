@@ -342,6 +342,7 @@ namespace PrivoTo.Tests
                     Assert.Equal(mmHg[i] * ParametersDefault.MMHG_TO_KPA, kPa[i], 1);
                 }
                 Assert.Equal(ParametersDefault.StaticPressureMax[1], (double)App.Ui(() => App.Find<NumericUpDown>(stat, "numPressure1").Maximum), 3);
+                Assert.Equal(100 * ParametersDefault.MMHG_TO_KPA, (double)App.Ui(() => App.Find<NumericUpDown>(leak, "numCalibration").Maximum), 1);
             }
             finally
             {

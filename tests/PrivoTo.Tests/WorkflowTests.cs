@@ -167,6 +167,10 @@ namespace PrivoTo.Tests
                 Drag(asc, 1);
                 Assert.Equal(new[] { 0, 0, 1, 2, 3 }, Types());
                 Assert.Equal("2. " + Utils.GetLangText("StaticPressureName"), App.Ui(() => App.Form.CollapsibleGroupControls[1].Text));
+                // Dragged far above the list, it stops at the first place.
+                Drag(asc, -3);
+                Assert.Equal(new[] { 0, 1, 2, 3, 4 }, App.Ui(() => App.Form.CollapsibleGroupControls.Select(c => c.ListIndex).OrderBy(i => i).ToArray()));
+                Assert.Equal(new[] { 0, 0, 1, 2, 3 }, Types());
                 App.Ui(() =>
                 {
                     foreach (var s in App.Form.MyContorls.OfType<StaticPressureControl>())
