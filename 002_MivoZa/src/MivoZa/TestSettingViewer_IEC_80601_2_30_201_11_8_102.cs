@@ -385,35 +385,35 @@ namespace MivoZa
 			// SystolicMax/Min or DiastolicMax/Min. For example, if SystolicMax[0] were 135, a
 			// shift of 20 would be cut to 15. Writing the clamped value back raises ValueChanged
 			// once more, and that second pass leaves the value unchanged.
-			int num = (int)this.numEnvelopSystolic.Value;
-			int num2 = (int)this.numEnvelopDiastolic.Value;
-			int num3 = 120;
-			int num4 = 80;
+			int systolicShift = (int)this.numEnvelopSystolic.Value;
+			int diastolicShift = (int)this.numEnvelopDiastolic.Value;
+			int systolicBase = 120;
+			int diastolicBase = 80;
 			if (sender == this.numEnvelopSystolic)
 			{
-				decimal num5;
-				if (num > 0)
+				decimal clampedSystolic;
+				if (systolicShift > 0)
 				{
-					num5 = Math.Min((decimal)num, (decimal)ParametersDefault.SystolicMax[0] - (decimal)num3);
+					clampedSystolic = Math.Min((decimal)systolicShift, (decimal)ParametersDefault.SystolicMax[0] - (decimal)systolicBase);
 				}
 				else
 				{
-					num5 = Math.Max((decimal)num, (decimal)ParametersDefault.SystolicMin[0] - (decimal)num3);
+					clampedSystolic = Math.Max((decimal)systolicShift, (decimal)ParametersDefault.SystolicMin[0] - (decimal)systolicBase);
 				}
-				this.numEnvelopSystolic.Value = num5;
+				this.numEnvelopSystolic.Value = clampedSystolic;
 			}
 			else
 			{
-				decimal num6;
-				if (num2 > 0)
+				decimal clampedDiastolic;
+				if (diastolicShift > 0)
 				{
-					num6 = Math.Min((decimal)num2, (decimal)ParametersDefault.DiastolicMax[0] - (decimal)num4);
+					clampedDiastolic = Math.Min((decimal)diastolicShift, (decimal)ParametersDefault.DiastolicMax[0] - (decimal)diastolicBase);
 				}
 				else
 				{
-					num6 = Math.Max((decimal)num2, (decimal)ParametersDefault.DiastolicMin[0] - (decimal)num4);
+					clampedDiastolic = Math.Max((decimal)diastolicShift, (decimal)ParametersDefault.DiastolicMin[0] - (decimal)diastolicBase);
 				}
-				this.numEnvelopDiastolic.Value = num6;
+				this.numEnvelopDiastolic.Value = clampedDiastolic;
 			}
 		}
 
