@@ -376,8 +376,8 @@ namespace MivoZa
         {
             int systolic    = (int)numEnvelopSystolic.Value;
             int diastolic   = (int)numEnvelopDiastolic.Value;
-            int pressLow    = 120;
-            int pressHigh   = 80;
+            int systolicBase  = 120;
+            int diastolicBase = 80;
 
             if (sender == numEnvelopSystolic)
             {
@@ -385,13 +385,13 @@ namespace MivoZa
                 // offset is capped at SystolicMax[0] - 120 and a negative one floored at
                 // SystolicMin[0] - 120. Setting Value here raises ValueChanged again, but the
                 // second pass clamps to the same value, so it stops.
-                numEnvelopSystolic.Value = (decimal)(systolic > 0 ? Math.Min(systolic, ParametersDefault.SystolicMax[0] - pressLow) : Math.Max(systolic, ParametersDefault.SystolicMin[0] - pressLow));
+                numEnvelopSystolic.Value = (decimal)(systolic > 0 ? Math.Min(systolic, ParametersDefault.SystolicMax[0] - systolicBase) : Math.Max(systolic, ParametersDefault.SystolicMin[0] - systolicBase));
             }
             else
             {
                 // The diastolic offset is clamped the same way against the 80 base held in
-                // pressHigh.
-                numEnvelopDiastolic.Value = (decimal)(diastolic > 0 ? Math.Min(diastolic, ParametersDefault.DiastolicMax[0] - pressHigh) : Math.Max(diastolic, ParametersDefault.DiastolicMin[0] - pressHigh));
+                // diastolicBase.
+                numEnvelopDiastolic.Value = (decimal)(diastolic > 0 ? Math.Min(diastolic, ParametersDefault.DiastolicMax[0] - diastolicBase) : Math.Max(diastolic, ParametersDefault.DiastolicMin[0] - diastolicBase));
             }
         }
     }
