@@ -541,7 +541,7 @@ namespace MivoZa {
 		}
 
 		/// <summary>
-		/// Fills the row of the current mode; columnIndex is a row index, 1 for adult and 0 for
+		/// Fills the row of the current mode; rowIndex is 1 for adult and 0 for
 		/// neonatal. For neonatal with target 165, a peak above 165 gives all three times. A peak
 		/// between 150 and 165 gives 0 for the 10% column and times measured from the peak. A peak
 		/// at or below 150 blanks the row.
@@ -558,33 +558,33 @@ namespace MivoZa {
 			double time10prepeakTime = 0;
 			double time10aftepeakTime = 0;
 
-			int columnIndex = (this.isAdult) ? 1 : 0;
+			int rowIndex = (this.isAdult) ? 1 : 0;
 
-			if (this.pressureList.Max() > this.Pressure * 1.1) {
-				time10prepeakTime = this.GetExceedPressureTime(this.Pressure * 1.1, true);
-				time10aftepeakTime = this.GetExceedPressureTime(this.Pressure * 1.1, false);
+			if (this.pressureList.Max() > target) {
+				time10prepeakTime = this.GetExceedPressureTime(target, true);
+				time10aftepeakTime = this.GetExceedPressureTime(target, false);
 			}
 
 			if (this.pressureList.Max() > target) {
 				// Time above 110% is the distance between the last sample at or below 165 before
 				// the peak and the closest such sample after it.
-				this.dataGridView.Rows[columnIndex].Cells["colMore10"].Value = string.Format("{0:0.00}", Math.Abs(time10prepeakTime - time10aftepeakTime));
+				this.dataGridView.Rows[rowIndex].Cells["colMore10"].Value = string.Format("{0:0.00}", Math.Abs(time10prepeakTime - time10aftepeakTime));
 				// Runs from the last sample at or below the limit before the peak to the sample
 				// closest to 110%.
-				this.dataGridView.Rows[columnIndex].Cells["colLess10"].Value = string.Format("{0:0.00}", arriveTime - prepeakTime);
+				this.dataGridView.Rows[rowIndex].Cells["colLess10"].Value = string.Format("{0:0.00}", arriveTime - prepeakTime);
 				// Deflation runs from the later 110% crossing to the after-peak sample closest to,
 				// but not above, threshold.
-				this.dataGridView.Rows[columnIndex].Cells["colDeflateTime"].Value = string.Format("{0:0.00}", deleateTime - Math.Max(time10prepeakTime, time10aftepeakTime));
+				this.dataGridView.Rows[rowIndex].Cells["colDeflateTime"].Value = string.Format("{0:0.00}", deleateTime - Math.Max(time10prepeakTime, time10aftepeakTime));
 			}
 			else if (this.pressureList.Max() <= target && this.pressureList.Max() > this.Pressure) {
-				this.dataGridView.Rows[columnIndex].Cells["colMore10"].Value = string.Format("{0:0.00}", 0);
-				this.dataGridView.Rows[columnIndex].Cells["colLess10"].Value = string.Format("{0:0.00}", peakTime - prepeakTime);
-				this.dataGridView.Rows[columnIndex].Cells["colDeflateTime"].Value = string.Format("{0:0.00}", deleateTime - peakTime);
+				this.dataGridView.Rows[rowIndex].Cells["colMore10"].Value = string.Format("{0:0.00}", 0);
+				this.dataGridView.Rows[rowIndex].Cells["colLess10"].Value = string.Format("{0:0.00}", peakTime - prepeakTime);
+				this.dataGridView.Rows[rowIndex].Cells["colDeflateTime"].Value = string.Format("{0:0.00}", deleateTime - peakTime);
 			}
 			else {
-				this.dataGridView.Rows[columnIndex].Cells["colMore10"].Value = "";
-				this.dataGridView.Rows[columnIndex].Cells["colLess10"].Value = "";
-				this.dataGridView.Rows[columnIndex].Cells["colDeflateTime"].Value = "";
+				this.dataGridView.Rows[rowIndex].Cells["colMore10"].Value = "";
+				this.dataGridView.Rows[rowIndex].Cells["colLess10"].Value = "";
+				this.dataGridView.Rows[rowIndex].Cells["colDeflateTime"].Value = "";
 			}
 
 			this.CalculateError();
