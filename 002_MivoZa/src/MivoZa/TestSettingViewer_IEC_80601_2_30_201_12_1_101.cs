@@ -459,7 +459,7 @@ namespace MivoZa
                     object o = dataGridView.Rows[i].Cells[n].Value;
                     // Result columns 8 and 9 are stored as strings; other cells keep the object
                     // the grid holds.
-                    if (o != null && (n == (int)RESULT_DISPLAY || n == (int)RESULT_ALARM))
+                    if (o != null && (n == RESULT_DISPLAY || n == RESULT_ALARM))
                     {
                         values[i][j] = o.ToString();
                     }

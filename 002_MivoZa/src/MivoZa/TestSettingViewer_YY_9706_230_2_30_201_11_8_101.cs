@@ -33,7 +33,7 @@ namespace MivoZa
         /// <summary>
         /// 通过测量结果上限 - 相关条款请浏览配套源码类中的介绍
         /// </summary>
-        private static int passUpperLimit = (int)30;
+        private static int passUpperLimit = 30;
 
         /// <summary>
         /// 清除结果

@@ -86,11 +86,11 @@ namespace MivoZa {
 			get {
 				if (this.dataGridView.CurrentRow != null && this.dataGridView.CurrentRow.Index == 1) {
 					this.isAdult = true;
-					this.threshold = (int)15;
+					this.threshold = 15;
 					return true;
 				} else {
 					this.isAdult = false;
-					this.threshold = (int)5;
+					this.threshold = 5;
 					return false;
 				}
 			}
