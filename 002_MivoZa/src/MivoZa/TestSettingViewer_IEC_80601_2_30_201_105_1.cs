@@ -1399,7 +1399,6 @@ namespace MivoZa
             {
 
                 // 读取一整行，判断是否修改的是这个
-                int flag = 1;
                 double systolic = 0;
                 double diastolic = 0;
                 double systolicShift = 0;
@@ -1408,20 +1407,16 @@ namespace MivoZa
                 DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[3].Value, out diastolic);
                 DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[4].Value, out systolicShift);
                 DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[5].Value, out diastolicShift);
-                if ((flag != 0) || 
-                    dataGridViewPlayZone.GetCurrentColumnIndex() == DIASTOLIC_POSITION)
+                if (double.TryParse(dataGridViewPlayZone.CurrentCell.Value.ToString(), out value))
                 {
-                    if (double.TryParse(dataGridViewPlayZone.CurrentCell.Value.ToString(), out value))
+                    if (!Utils.CheckAssistantBloodPressure(dataGridViewPlayZone.GetCurrentColumnIndex() - 1, 0, systolic, diastolic, PulseVolume, systolicShift, diastolicShift))
                     {
-                        if (!Utils.CheckAssistantBloodPressure(dataGridViewPlayZone.GetCurrentColumnIndex() - 1, 0, systolic, diastolic, PulseVolume, systolicShift, diastolicShift))
-                        {
-                            // The handler is detached while the cell is cleared, so that the write
-                            // cannot re-enter this method.
-                            dataGridViewPlayZone.EndEditCell -= onEndEditCell;
-                            dataGridViewPlayZone.CurrentCell.Value = "";
-                            dataGridViewPlayZone.EndEditCell += onEndEditCell;
-                            MessageBox.Show("Out of range");
-                        }
+                        // The handler is detached while the cell is cleared, so that the write
+                        // cannot re-enter this method.
+                        dataGridViewPlayZone.EndEditCell -= onEndEditCell;
+                        dataGridViewPlayZone.CurrentCell.Value = "";
+                        dataGridViewPlayZone.EndEditCell += onEndEditCell;
+                        MessageBox.Show("Out of range");
                     }
                 }
             }

@@ -812,7 +812,6 @@ namespace MivoZa
             int rowIndex = dataGridViewPlayZone.GetCurrentRowIndex();
             if (colIndex >= 1 && colIndex <= 5)
             {
-                int ok = 1;//血压正常
                 double sys = 0.0;
                 double dia = 0.0;
                 double sh = 0.0;
@@ -822,20 +821,17 @@ namespace MivoZa
                 DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[4].Value, out sh);
                 DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[5].Value, out dsh);
 
-                if (ok != 0 || dataGridViewPlayZone.GetCurrentColumnIndex() == 3)
+                if (DoubleParse(dataGridViewPlayZone.CurrentCell.Value, out value) &&
+                   Utils.CheckAssistantBloodPressure(dataGridViewPlayZone.GetCurrentColumnIndex() - 1, 0, sys,
+                   dia, PulseVolume, sh, dsh) == false)
                 {
-                    if (DoubleParse(dataGridViewPlayZone.CurrentCell.Value, out value) &&
-                       Utils.CheckAssistantBloodPressure(dataGridViewPlayZone.GetCurrentColumnIndex() - 1, 0, sys,
-                       dia, PulseVolume, sh, dsh) == false)
-                    {
-                        // Detached while blanking the cell so the write cannot re-enter this
-                        // check. A blank cell is allowed, since onCellValidating skips empty
-                        // values.
-                        dataGridViewPlayZone.EndEditCell -= onEndEditCell;
-                        dataGridViewPlayZone.CurrentCell.Value = "";
-                        dataGridViewPlayZone.EndEditCell += onEndEditCell;
-                        MessageBox.Show("Out of range");
-                    }
+                    // Detached while blanking the cell so the write cannot re-enter this
+                    // check. A blank cell is allowed, since onCellValidating skips empty
+                    // values.
+                    dataGridViewPlayZone.EndEditCell -= onEndEditCell;
+                    dataGridViewPlayZone.CurrentCell.Value = "";
+                    dataGridViewPlayZone.EndEditCell += onEndEditCell;
+                    MessageBox.Show("Out of range");
                 }
             }
 
