@@ -1403,10 +1403,10 @@ namespace MivoZa
                 double diastolic = 0;
                 double systolicShift = 0;
                 double diastolicShift = 0;
-                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[2].Value, out systolic);
-                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[3].Value, out diastolic);
-                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[4].Value, out systolicShift);
-                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[5].Value, out diastolicShift);
+                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[SYSTOLIC_POSITION].Value, out systolic);
+                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[DIASTOLIC_POSITION].Value, out diastolic);
+                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[SYSTOLIC_SHIFT_POSITION].Value, out systolicShift);
+                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[DIASTOLIC_SHIFT_POSITION].Value, out diastolicShift);
                 if (double.TryParse(dataGridViewPlayZone.CurrentCell.Value.ToString(), out value))
                 {
                     if (!Utils.CheckAssistantBloodPressure(dataGridViewPlayZone.GetCurrentColumnIndex() - 1, 0, systolic, diastolic, PulseVolume, systolicShift, diastolicShift))

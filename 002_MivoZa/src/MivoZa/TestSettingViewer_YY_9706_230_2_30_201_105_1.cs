@@ -816,10 +816,10 @@ namespace MivoZa
                 double dia = 0.0;
                 double sh = 0.0;
                 double dsh = 0.0;
-                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[2].Value, out sys);
-                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[3].Value, out dia);
-                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[4].Value, out sh);
-                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[5].Value, out dsh);
+                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[SYSTOLIC_POSITION].Value, out sys);
+                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[DIASTOLIC_POSITION].Value, out dia);
+                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[SYSTOLIC_SHIFT_POSITION].Value, out sh);
+                DoubleParse(dataGridViewPlayZone.Rows[rowIndex].Cells[DIASTOLIC_SHIFT_POSITION].Value, out dsh);
 
                 if (DoubleParse(dataGridViewPlayZone.CurrentCell.Value, out value) &&
                    Utils.CheckAssistantBloodPressure(dataGridViewPlayZone.GetCurrentColumnIndex() - 1, 0, sys,
