@@ -756,8 +756,8 @@ namespace MivoZa
 
         private void onPressureTimer(Object sender, EventArgs e)
         {
-            var tglibBuild = MainForm.Instance.Pressure;
-            String result = String.Format("{0:0.0}", tglibBuild);
+            var currentPressure = MainForm.Instance.Pressure;
+            String result = String.Format("{0:0.0}", currentPressure);
             AssistantGraphForm plotDlg = AssistantGraphForm.Instance;
             plotDlg.SetPressureText(result);
 
