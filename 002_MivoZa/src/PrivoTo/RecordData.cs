@@ -324,10 +324,10 @@ namespace PrivoTo
 		{
 			// Opens the record folder with the shell. Nothing happens when RecordDataFolder
 			// returns null.
-			string flag = Utils.RecordDataFolder();
-			if (flag != null)
+			string folder = Utils.RecordDataFolder();
+			if (folder != null)
 			{
-				Utils.OpenWithShell(flag);
+				Utils.OpenWithShell(folder);
 			}
 		}
 
