@@ -198,8 +198,8 @@ namespace PrivoTo {
 
         private void onPressureTimer(Object sender, EventArgs e) {
             if (updateGraph) {
-                bool flag = false;
-                bool bPai = false;
+                bool belowStopPressure = false;
+                bool repaint = false;
 
                 double[] pressures;
                 lock (thePressureLock) {
@@ -215,25 +215,25 @@ namespace PrivoTo {
                     AddPoint(LastPoint.X, LastPoint.Y);
                     // One reading below the threshold anywhere in the batch marks the batch.
                     if (pressure < UtilConfig.StopUpdateGraphPressure) {
-                        flag = true;
+                        belowStopPressure = true;
                     }
                     samplingTime += 5;
 
                     updateGraphCounter++;
                     // Repaints once every 30 plotted points, i.e. every 150 ms of sample time.
                     if ((updateGraphCounter % 30) == 0) {
-                        bPai = true;
+                        repaint = true;
                     }
                 }
 
                 // Once the run is not marked running, a marked batch ends plotting and forces a
                 // last repaint.
-                if (Running == false && flag) {
+                if (Running == false && belowStopPressure) {
                     updateGraph = false;
-                    bPai = true;
+                    repaint = true;
                 }
 
-                if (bPai) {
+                if (repaint) {
                     this.Invalidate();
                 }
             }
