@@ -158,9 +158,9 @@ namespace IxvoMex
     {
       // Fixed-point format, e.g. DecimalPoint 2 turns 12.5 into "12.50". Horizontal mode prints
       // the plain ToString instead.
-      string fifiter = string.Format("F{0}", DecimalPoint);
-      string maxstr = Max.ToString(fifiter) + Unit;
-      string minstr = Min.ToString(fifiter) + Unit;
+      string format = string.Format("F{0}", DecimalPoint);
+      string maxstr = Max.ToString(format) + Unit;
+      string minstr = Min.ToString(format) + Unit;
 
       SizeF maxsize = e.Graphics.MeasureString(maxstr, Font);
       SizeF minsize = e.Graphics.MeasureString(minstr, Font);
