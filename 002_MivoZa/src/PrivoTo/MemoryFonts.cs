@@ -57,8 +57,7 @@ namespace PrivoTo
             // hex must be plain hex digits without a prefix, for example "41" gives 65, which
             // becomes "A".
             int AsInt = int.Parse(hex, NumberStyles.HexNumber);
-            string result = Char.ConvertFromUtf32(AsInt);
-            return result;
+            return Char.ConvertFromUtf32(AsInt);
         }
     }
 }
