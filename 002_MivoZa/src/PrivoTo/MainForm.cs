@@ -199,7 +199,7 @@ namespace PrivoTo
             ITestItem item = MyContorls.Last();
 
             BPTestControl bpCtrl = item as BPTestControl;
-            if (bpCtrl != null && currentPressureUnit != 0)
+            if (bpCtrl != null && currentPressureUnit != (int)PressureUnit.mmHg)
             {
                 item = RebuildBPItem(bpCtrl, box);
             }
@@ -410,8 +410,8 @@ namespace PrivoTo
                 }
             }
 
-            menuUnitMmHg.Checked = (unit == 0);
-            menuUnitKPa.Checked = (unit == 1);
+            menuUnitMmHg.Checked = (unit == (int)PressureUnit.mmHg);
+            menuUnitKPa.Checked = (unit == (int)PressureUnit.kPa);
         }
 
         #endregion
