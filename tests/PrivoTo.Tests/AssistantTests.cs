@@ -157,7 +157,7 @@ namespace PrivoTo.Tests
         public void ResultFileSavesAndLoadsBack()
         {
             var ac = Open();
-            string path = Path.Combine(Path.GetTempPath(), "t8_result.bpastd");
+            string path = Path.Combine(Path.GetTempPath(), "assistant_result.bpastd");
             try
             {
                 var item = Free(ac, "12_1_104");
@@ -208,7 +208,7 @@ namespace PrivoTo.Tests
         public void BloodPressureIndicationEntriesAreCheckedAndSavedOnesLoadBack()
         {
             var ac = Open();
-            string path = Path.Combine(Path.GetTempPath(), "t16_result.bpastd");
+            string path = Path.Combine(Path.GetTempPath(), "indication_result.bpastd");
             try
             {
                 // In a new viewer (the listed one has loaded the last results) the first rejected

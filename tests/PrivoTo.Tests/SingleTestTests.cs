@@ -204,7 +204,7 @@ namespace PrivoTo.Tests
                 Assert.Equal(60, App.Ui(() => item.envelopeCustomized).SystolicRate);
 
                 // Export, change, import: the file brings the values back.
-                string file = Path.Combine(Path.GetTempPath(), "t10_envelope.bpabp");
+                string file = Path.Combine(Path.GetTempPath(), "bp_envelope.bpabp");
                 Private(form, "SaveParameterToFile", file);
                 BPEnvelopeCustomized exported = Envelope(form);
                 App.Ui(() => rates.ThumbValues[1].Value = 40);

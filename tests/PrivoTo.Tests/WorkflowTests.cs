@@ -89,7 +89,7 @@ namespace PrivoTo.Tests
         public void PlayDataLoadsConvertsShowsAndPlaysRecordedAndMivoZaFiles()
         {
             string recording = Recording();
-            string dir = Path.Combine(Path.GetTempPath(), "t11-play-" + DateTime.Now.Ticks);
+            string dir = Path.Combine(Path.GetTempPath(), "playdata-" + DateTime.Now.Ticks);
             Directory.CreateDirectory(dir);
             string flat = Path.Combine(dir, "flat.txt");
             File.WriteAllLines(flat, new[] { "200", "600", "1", "Pressure(mmHg)" }.Concat(Enumerable.Repeat("0", 600)));
@@ -148,7 +148,7 @@ namespace PrivoTo.Tests
         {
             Assert.True(App.WaitFor(() => App.Form.Connected));
             var asc = App.Ui(() => App.Descendants(App.Form).OfType<AutoSequenceControl>().First());
-            string file = Path.Combine(Path.GetTempPath(), "t11-" + DateTime.Now.Ticks + ".bpaseq");
+            string file = Path.Combine(Path.GetTempPath(), "autoseq-" + DateTime.Now.Ticks + ".bpaseq");
             string kpa = Path.ChangeExtension(file, ".kPa.bpaseq");
             App.Ui(() => App.Menu("menuAutoSequence").PerformClick());
             try
@@ -342,7 +342,7 @@ namespace PrivoTo.Tests
             Assert.True(App.WaitFor(() => item.GetResultControl().LastPressure < 115, 15000));
             Begin(() => start.PerformClick());
             var form = Dialog<RecordDataSaveForm>();
-            string name = "t11-record-" + DateTime.Now.Ticks;
+            string name = "record-" + DateTime.Now.Ticks;
             App.Ui(() =>
             {
                 Assert.False(item.IsTesting());
