@@ -752,24 +752,20 @@ namespace MivoZa
                     ));
                 }
             }
+            if (dataGridView.InvokeRequired)
+            {
+                dataGridView.BeginInvoke(new Action(UpdateTestBackColor));
+                return;
+            }
             // The measured reading cell is greyed and emptied, and the cell before it is set back
             // to white.
-            int markCol = testColIndex;
-            int[] markRows = rowType[isAdult ? UtilConfig.AssistantAdult : UtilConfig.AssistantNenotal];
-            Action mark = () =>
+            foreach (int index in rowType[isAdult ? UtilConfig.AssistantAdult : UtilConfig.AssistantNenotal])
             {
-                foreach (int index in markRows)
-                {
-                    dataGridView.Rows[index].Cells[markCol + 1].Style.BackColor = Color.White;
-                    dataGridView.Rows[index].Cells[markCol + 2].Style.BackColor = SystemColors.Control;
-                    dataGridView.Rows[index].Cells[markCol + 2].Value = null;
-                }
-                dataGridView.Invalidate();
-            };
-            if (dataGridView.InvokeRequired)
-                dataGridView.BeginInvoke(mark);
-            else
-                mark();
+                dataGridView.Rows[index].Cells[testColIndex + 1].Style.BackColor = Color.White;
+                dataGridView.Rows[index].Cells[testColIndex + 2].Style.BackColor = SystemColors.Control;
+                dataGridView.Rows[index].Cells[testColIndex + 2].Value = null;
+            }
+            dataGridView.Invalidate();
 
         }
 
