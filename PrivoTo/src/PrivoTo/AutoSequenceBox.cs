@@ -296,8 +296,6 @@ namespace PrivoTo {
         // On item onClick event
         private void onItemClick(object sender, EventArgs e) {
             int index = ((MivoZa.CollapsibleGroupBox)sender).ListIndex;
-            int y = index * (UtilConfig.GroupBoxDefaultHeight + gapUnit);
-            dragger.Location = new Point(dragger.Location.X, y);
             selectedIndex = index;
             UpdateDragger();
         }
