@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -107,6 +108,31 @@ namespace PrivoTo.Tests
         }
 
         [Fact]
+        public void PlayZoneSystolicCountsBeforeAnyResult()
+        {
+            var ac = Open();
+            try
+            {
+                var viewer = (TestSettingViewer_IEC_80601_2_30_201_105_1)Show(ac, Free(ac, "105_1"));
+                // No result yet, as in a new item (earlier tests may have left some).
+                App.Ui(() => App.Find<DataGridView>(viewer, "dataGridView").Rows.Clear());
+                // The play zone row to run holds its own systolic value (set directly, see below).
+                App.Ui(() =>
+                {
+                    var field = BindingFlags.Instance | BindingFlags.NonPublic;
+                    var zones = (System.Collections.IList)viewer.GetType().GetField("playZoneData", field).GetValue(viewer);
+                    var row = ((System.Collections.IList)zones[(int)viewer.GetType().GetField("currentIndex", field).GetValue(viewer)])[App.Find<DataGridView>(viewer, "dataGridViewPlayZone").CurrentCell.RowIndex];
+                    ((object[])row.GetType().GetField("colValue").GetValue(row))[2] = "135";
+                });
+                Assert.Equal(135, App.Ui(() => viewer.Systolic));
+            }
+            finally
+            {
+                Close(ac);
+            }
+        }
+
+        [Fact]
         public void StaticPressureItemEndsItselfWithItsVerdict()
         {
             var ac = Open();
@@ -188,10 +214,7 @@ namespace PrivoTo.Tests
             {
                 var rows = App.Ui(() => App.Find<DataGridView>(Show(ac, item), "dataGridView").Rows);
                 App.Ui(() => rows[0].Cells["colActual"].Value = 22.5);
-                var doc = new XmlDocument();
-                doc.LoadXml("<Standards><Standard><TestItems/></Standard></Standards>");
-                ((XmlElement)doc.SelectSingleNode("//Standard")).SetAttribute("name", item.StandardName);
-                App.Ui(() => item.SaveTestResult(doc, doc.SelectSingleNode("//TestItems")));
+                var doc = Save(item);
                 App.Ui(() => item.ClearAll());
 
                 Assert.True(App.Ui(() => item.LoadTestResult(doc)));
@@ -404,6 +427,16 @@ namespace PrivoTo.Tests
                 combo.SelectedItem = item;
                 return item.TestViewer;
             });
+        }
+
+        /// <summary>The item's results, saved into a document of their own.</summary>
+        static XmlDocument Save(ITestController item)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Standards><Standard><TestItems/></Standard></Standards>");
+            ((XmlElement)doc.SelectSingleNode("//Standard")).SetAttribute("name", item.StandardName);
+            App.Ui(() => item.SaveTestResult(doc, doc.SelectSingleNode("//TestItems")));
+            return doc;
         }
 
         /// <summary>The method a menu entry calls once its file dialog has given the path.</summary>

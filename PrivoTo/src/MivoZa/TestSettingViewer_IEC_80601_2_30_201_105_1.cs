@@ -212,7 +212,7 @@ namespace MivoZa
                 // -1, and with no current cell or row it falls back to the patient-type default.
                 // int.Parse throws on non-integer text; onCellValidating keeps typed values to
                 // integers.
-                if (dataGridView.CurrentCell != null && dataGridViewPlayZone.CurrentCell != null)
+                if (dataGridViewPlayZone.CurrentCell != null)
                 {
                     List<TableData> singlePlayZoneData = playZoneData[currentIndex];
                     if (singlePlayZoneData.Count != 0)
@@ -238,7 +238,7 @@ namespace MivoZa
         {
             get
             {
-                if (dataGridView.CurrentCell != null && dataGridViewPlayZone.CurrentCell != null)
+                if (dataGridViewPlayZone.CurrentCell != null)
                 {
                     List<TableData> singlePlayZoneData = playZoneData[currentIndex];
                     if (singlePlayZoneData.Count != 0)
@@ -272,7 +272,7 @@ namespace MivoZa
         {
             get
             {
-                // Unlike Systolic, this needs only a play zone current cell. The fallback is
+                // Like Systolic, this needs only a play zone current cell. The fallback is
                 // shiftDefault (0).
                 if (dataGridViewPlayZone.CurrentCell != null)
                 {

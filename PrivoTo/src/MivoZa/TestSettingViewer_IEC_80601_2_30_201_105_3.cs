@@ -933,9 +933,8 @@ namespace MivoZa
         {
             get
             {
-                // Unlike Systolic, this also requires a current cell in the results grid before
-                // the row value is used.
-                if (dataGridView.CurrentCell != null && dataGridViewPlayZone.CurrentCell != null)
+                // Like Systolic, this needs only a play zone current cell.
+                if (dataGridViewPlayZone.CurrentCell != null)
                 {
                     List<TableData> table = playZoneData[currentTableIndex];
                     if (table.Count != 0)
@@ -965,7 +964,7 @@ namespace MivoZa
         {
             get
             {
-                if (dataGridView.CurrentCell != null && dataGridViewPlayZone.CurrentCell != null)
+                if (dataGridViewPlayZone.CurrentCell != null)
                 {
                     List<TableData> table = playZoneData[currentTableIndex];
                     if (table.Count != 0)

@@ -185,10 +185,9 @@ namespace MivoZa
             {
                 // Uses the stored entry for the current play zone row; a blank entry yields -1
                 // rather than the default. Stored text that is not a whole number makes
-                // Int32.Parse throw. The defaults apply only when a grid has no current cell, the
-                // list is empty, or the row lies beyond it.
-                if (dataGridView.CurrentCell != null &&
-                    dataGridViewPlayZone.CurrentCell != null)
+                // Int32.Parse throw. The defaults apply only when the play zone grid has no current
+                // cell, the list is empty, or the row lies beyond it.
+                if (dataGridViewPlayZone.CurrentCell != null)
                 {
                     List<TableData> lists = playZoneData[currentIndex];
                     if (lists.Count != 0)
@@ -214,8 +213,7 @@ namespace MivoZa
         {
             get
             {
-                if (dataGridView.CurrentCell != null &&
-                    dataGridViewPlayZone.CurrentCell != null)
+                if (dataGridViewPlayZone.CurrentCell != null)
                 {
                     List<TableData> lists = playZoneData[currentIndex];
                     if (lists.Count != 0)

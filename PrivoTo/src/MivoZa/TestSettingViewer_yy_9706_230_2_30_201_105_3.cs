@@ -817,36 +817,32 @@ namespace MivoZa
             }
         }
         /// <summary>
-        /// Same lookup on the systolic shift column, but it also needs a current cell in the result
-        /// grid. The fallback is shiftDefault.
+        /// Same lookup on the systolic shift column. The fallback is shiftDefault.
         /// </summary>
         public int EnvelopeSys
         {
             get 
             {
-                if (dataGridView.CurrentCell != null)
+                if (dataGridViewPlayZone.CurrentCell != null)
                 {
-                    if (dataGridViewPlayZone.CurrentCell != null)
+                    var tableData = playZoneData[currentTableIndex];
+                    if (tableData.Count != 0)
                     {
-                        var tableData = playZoneData[currentTableIndex];
-                        if (tableData.Count != 0)
+
+
+
+                        for (int i = 0; i < tableData.Count; i++)
                         {
-
-
-
-                            for (int i = 0; i < tableData.Count; i++)
+                            if (i == dataGridViewPlayZone.CurrentCell.RowIndex)
                             {
-                                if (i == dataGridViewPlayZone.CurrentCell.RowIndex)
+                                if (tableData[i].colValue[SYSTOLIC_SHIFT_POSITION] == null
+                                    || tableData[i].colValue[SYSTOLIC_SHIFT_POSITION].ToString() == "")
                                 {
-                                    if (tableData[i].colValue[SYSTOLIC_SHIFT_POSITION] == null
-                                        || tableData[i].colValue[SYSTOLIC_SHIFT_POSITION].ToString() == "")
-                                    {
-                                        return -1;
-                                    }
-                                    else
-                                    {
-                                        return int.Parse(tableData[i].colValue[SYSTOLIC_SHIFT_POSITION].ToString());
-                                    }
+                                    return -1;
+                                }
+                                else
+                                {
+                                    return int.Parse(tableData[i].colValue[SYSTOLIC_SHIFT_POSITION].ToString());
                                 }
                             }
                         }
@@ -860,27 +856,24 @@ namespace MivoZa
         {
             get 
             {
-                if (dataGridView.CurrentCell != null)
+                if (dataGridViewPlayZone.CurrentCell != null)
                 {
-                    if (dataGridViewPlayZone.CurrentCell != null)
+                    var tableData = playZoneData[currentTableIndex];
+                    if (tableData.Count != 0)
                     {
-                        var tableData = playZoneData[currentTableIndex];
-                        if (tableData.Count != 0)
-                        {
 
-                            for (int i = 0; i < tableData.Count; i++)
+                        for (int i = 0; i < tableData.Count; i++)
+                        {
+                            if (i == dataGridViewPlayZone.CurrentCell.RowIndex)
                             {
-                                if (i == dataGridViewPlayZone.CurrentCell.RowIndex)
+                                if (tableData[i].colValue[DIASTOLIC_SHIFT_POSITION] == null
+                                    || tableData[i].colValue[DIASTOLIC_SHIFT_POSITION].ToString() == "")
                                 {
-                                    if (tableData[i].colValue[DIASTOLIC_SHIFT_POSITION] == null
-                                        || tableData[i].colValue[DIASTOLIC_SHIFT_POSITION].ToString() == "")
-                                    {
-                                        return -1;
-                                    }
-                                    else
-                                    {
-                                        return int.Parse(tableData[i].colValue[DIASTOLIC_SHIFT_POSITION].ToString());
-                                    }
+                                    return -1;
+                                }
+                                else
+                                {
+                                    return int.Parse(tableData[i].colValue[DIASTOLIC_SHIFT_POSITION].ToString());
                                 }
                             }
                         }
