@@ -228,6 +228,37 @@ namespace PrivoTo.Tests
         }
 
         [Fact]
+        public void SavingResultsLeavesTheTickedRowsWhereTheyAre()
+        {
+            var ac = Open();
+            var item = App.Ui(() => Licensed("12_1_102"));
+            try
+            {
+                var viewer = (TestSettingViewer_IEC_80601_2_30_201_12_1_102)Show(ac, item);
+                var grid = App.Find<DynamicDataGridView>(viewer, "dataGridView");
+                // Two results, the hotter one first, and only that one ticked for the next run.
+                App.Ui(() =>
+                {
+                    grid.Rows.Add(false, 30, 15, 100, "99");
+                    grid.Rows.Add(false, 20, 15, 120, "119");
+                    grid.Rows[0].Cells["colEnable"].ReadOnly = false;
+                    grid.Rows[0].Cells["colEnable"].Value = true;
+                    grid.RemoveCell(grid, EventArgs.Empty);
+                });
+                var doc = Save(item);
+
+                // The next run clears the ticked row's result, not the row the file sorts first.
+                App.Ui(() => viewer.ClearResult());
+                Assert.Equal(new object[] { "", "119" }, App.Ui(() => new[] { grid.Rows[0].Cells["colMeasured"].Value, grid.Rows[1].Cells["colMeasured"].Value }));
+            }
+            finally
+            {
+                Close(ac);
+                App.Ui(() => item.FreeResource());
+            }
+        }
+
+        [Fact]
         public void BloodPressureIndicationEntriesAreCheckedAndSavedOnesLoadBack()
         {
             var ac = Open();

@@ -297,25 +297,25 @@ namespace MivoZa
                 }
 
                 // Rows with no actual pressure are dropped and the rest are sorted by temperature,
-                // then humidity. The stored list itself is replaced, so the in-memory table is
-                // pruned and reordered too.
-                tableData[tableIndex] = tableData[tableIndex].Where(x => x.colValue[ACTUAL_PRESSURE - 1] != null)
+                // then humidity. Only the rows written are sorted; the stored list keeps the
+                // grid's row order.
+                List<TableData> rows = tableData[tableIndex].Where(x => x.colValue[ACTUAL_PRESSURE - 1] != null)
                     .OrderBy(row => Convert.ToDouble(row.colValue[0])).ThenBy(row => Convert.ToDouble(row.colValue[1])).ToList();
 
-                for (int i = 0; i < tableData[tableIndex].Count; i++)
+                for (int i = 0; i < rows.Count; i++)
                 {
                     XmlElement xmlResult = xmlDoc.CreateElement("Result");
                     // Writes colValue[0..6] as attributes index0 to index6, which correspond to
                     // grid columns 1 to 7. LoadTestResult reads the same names.
                     for (int j = 0; j < RESULT_VERDIC ; j++)
                     {
-                        if (tableData[tableIndex][i] == null)
+                        if (rows[i] == null)
                         {
                             xmlResult.SetAttribute("index" + j, "");
                         }
                         else
                         {
-                            xmlResult.SetAttribute("index" + j, tableData[tableIndex][i].colValue[j] == null ? "" : tableData[tableIndex][i].colValue[j].ToString());
+                            xmlResult.SetAttribute("index" + j, rows[i].colValue[j] == null ? "" : rows[i].colValue[j].ToString());
                         }
                     }
                     xmlResults.AppendChild(xmlResult);

@@ -303,25 +303,25 @@ namespace MivoZa
                 if (tableData[i].Count != 0)
                 {
                     // Rows without an actual pressure are dropped, and the rest are sorted by
-                    // temperature, then humidity (colValue 0 and 1). The result replaces
-                    // tableData[i] itself, not just the copy being written.
-                    tableData[i] = ((((((from x in tableData[i] where x.colValue[ACTUAL_PRESSURE - 1] != null select x)
+                    // temperature, then humidity (colValue 0 and 1). Only the copy being written
+                    // is sorted; tableData[i] keeps the grid's row order.
+                    List<TableData> rows = ((((((from x in tableData[i] where x.colValue[ACTUAL_PRESSURE - 1] != null select x)
                     .OrderBy(row => Convert.ToDouble(row.colValue[0])))
                     .ThenBy(row => Convert.ToDouble(row.colValue[1]))))).ToList());
 
-                    for (int j = 0, length = tableData[i].Count; j < length; j++)
+                    for (int j = 0, length = rows.Count; j < length; j++)
                     {                        
                         XmlElement resultNode = xmlDoc.CreateElement("Result");
                         // Writes attributes index0 to index6, one per colValue slot, that is grid
                         // columns 1 to 7. Nulls become "".
                         for (int k = 0, length1 = RESULT_VERDIC; k < length1; k++)
                         {
-                            if (tableData[i][j] == null)
+                            if (rows[j] == null)
                             {
                                 resultNode.SetAttribute("index" + k, "");
                                 continue;
                             }
-                            resultNode.SetAttribute("index" + k, tableData[i][j].colValue[k] == null ? "" : tableData[i][j].colValue[k].ToString());
+                            resultNode.SetAttribute("index" + k, rows[j].colValue[k] == null ? "" : rows[j].colValue[k].ToString());
                         }
 
                         resultsNode.AppendChild(resultNode);
