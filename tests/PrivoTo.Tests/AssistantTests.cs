@@ -259,6 +259,53 @@ namespace PrivoTo.Tests
         }
 
         [Fact]
+        public void DeletingAPlayZoneRowTakesItsMarkWithIt()
+        {
+            var ac = Open();
+            var item = App.Ui(() => Licensed("12_1_105"));
+            try
+            {
+                var viewer = Show(ac, item);
+                var grid = App.Find<DynamicDataGridView>(viewer, "dataGridViewPlayZone");
+                var field = BindingFlags.Instance | BindingFlags.NonPublic;
+                var zones = (System.Collections.IList)viewer.GetType().GetField("playZoneData", field).GetValue(viewer);
+                Func<List<object>> table = () => ((System.Collections.IList)zones[(int)viewer.GetType().GetField("currentTableIndex", field).GetValue(viewer)]).Cast<object>().ToList();
+                // Opened with its last results, as the assistant opens it; then three named zones,
+                // the last one marked as the one run.
+                App.Ui(() => item.LoadTestResult(Save(item)));
+                App.Ui(() =>
+                {
+                    foreach (var name in new[] { "A", "B", "C" })
+                    {
+                        grid.Rows[grid.Rows.Add()].Cells["colTestName"].Value = name;
+                    }
+                    grid.EndEditCell(grid, EventArgs.Empty);
+                });
+                var rows = App.Ui(table);
+                rows[2].GetType().GetField("check").SetValue(rows[2], true);
+
+                // The user deletes the middle zone.
+                App.Ui(() =>
+                {
+                    grid.ClearSelection();
+                    grid.CurrentCell = grid.Rows[1].Cells["colTestName"];
+                    grid.Rows[1].Selected = true;
+                    typeof(Control).GetMethod("OnKeyDown", field).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
+                });
+                Assert.Equal(new[] { "A", "C" }, App.Ui(() => new[] { grid.Rows[0].Cells["colTestName"].Value, grid.Rows[1].Cells["colTestName"].Value }));
+                Assert.Equal(new[] { false, true, false }, App.Ui(table).Select(r => (bool)r.GetType().GetField("check").GetValue(r)));
+            }
+            finally
+            {
+                // Mono's grid raises SelectionChanged while it is disposed, which the viewer's
+                // handler cannot take once its play zone grid is gone.
+                App.Ui(() => item.TestViewer.GetType().GetMethod("EnableEvents", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item.TestViewer, new object[] { false }));
+                Close(ac);
+                App.Ui(() => item.FreeResource());
+            }
+        }
+
+        [Fact]
         public void BloodPressureIndicationEntriesAreCheckedAndSavedOnesLoadBack()
         {
             var ac = Open();

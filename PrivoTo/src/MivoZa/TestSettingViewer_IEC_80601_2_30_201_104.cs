@@ -1249,6 +1249,7 @@ namespace MivoZa
                 dataGridView.SelectionChanged += new EventHandler(onDataGridViewSelectionChanged);
 
                 dataGridViewPlayZone.RemoveCell += new EventHandler(onRemoveCell);
+                dataGridViewPlayZone.UserDeletingRow += new DataGridViewRowCancelEventHandler(onPlayZoneUserDeletingRow);
                 dataGridViewPlayZone.RowsAdded += new DataGridViewRowsAddedEventHandler(onRowsAdded);
                 dataGridViewPlayZone.EndEditCell += new EventHandler(onEndEditCell);
                 dataGridViewPlayZone.CellValidating += new DataGridViewCellValidatingEventHandler(onCellValidating);
@@ -1260,6 +1261,7 @@ namespace MivoZa
                 dataGridView.SelectionChanged -= new EventHandler(onDataGridViewSelectionChanged);
 
                 dataGridViewPlayZone.RemoveCell -= new EventHandler(onRemoveCell);
+                dataGridViewPlayZone.UserDeletingRow -= new DataGridViewRowCancelEventHandler(onPlayZoneUserDeletingRow);
                 dataGridViewPlayZone.RowsAdded -= new DataGridViewRowsAddedEventHandler(onRowsAdded);
                 dataGridViewPlayZone.EndEditCell -= new EventHandler(onEndEditCell);
                 dataGridViewPlayZone.CellValidating -= new DataGridViewCellValidatingEventHandler(onCellValidating);
@@ -1475,6 +1477,17 @@ namespace MivoZa
                 
             }
         }
+        /// <summary>
+        /// The stored row leaves with the grid row the user deletes, so the rows after it keep
+        /// their curves and marks. onRemoveCell then saves the remaining cells.
+        /// </summary>
+        private void onPlayZoneUserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        {
+            List<TableData> table = playZoneData[GetPlayZoneTableIndex(currentTableIndex, dataGridView.CurrentCell == null ? 0 : dataGridView.CurrentCell.RowIndex)];
+            if (e.Row.Index < table.Count)
+                table.RemoveAt(e.Row.Index);
+        }
+
         //刪除playZone cell時儲存TableData至starage
         private void onRemoveCell(object sender, EventArgs e)
         {

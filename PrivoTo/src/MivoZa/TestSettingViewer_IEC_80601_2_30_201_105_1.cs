@@ -695,6 +695,7 @@ namespace MivoZa
             if (enable)
             {
                 dataGridViewPlayZone.RemoveCell += new EventHandler(onRemoveCell);
+                dataGridViewPlayZone.UserDeletingRow += new DataGridViewRowCancelEventHandler(onPlayZoneUserDeletingRow);
                 dataGridViewPlayZone.RowsAdded += new DataGridViewRowsAddedEventHandler(onRowsAdded);
 
                 dataGridViewPlayZone.EndEditCell += new EventHandler(onEndEditCell);
@@ -704,6 +705,7 @@ namespace MivoZa
             else
             {
                 dataGridViewPlayZone.RemoveCell -= new EventHandler(onRemoveCell);
+                dataGridViewPlayZone.UserDeletingRow -= new DataGridViewRowCancelEventHandler(onPlayZoneUserDeletingRow);
                 dataGridViewPlayZone.RowsAdded -= new DataGridViewRowsAddedEventHandler(onRowsAdded);
 
                 dataGridViewPlayZone.EndEditCell -= new EventHandler(onEndEditCell);
@@ -1455,6 +1457,17 @@ namespace MivoZa
                 LoadGraph(dataGridView.CurrentCell.RowIndex);
             }
         }
+        /// <summary>
+        /// The stored row leaves with the grid row the user deletes, so the rows after it keep
+        /// their curves and marks. onRemoveCell then saves the remaining cells.
+        /// </summary>
+        private void onPlayZoneUserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        {
+            List<TableData> table = playZoneData[currentIndex];
+            if (e.Row.Index < table.Count)
+                table.RemoveAt(e.Row.Index);
+        }
+
         private void onRemoveCell(object sender, EventArgs e)
         {
             SavePlayZoneTable(currentIndex);

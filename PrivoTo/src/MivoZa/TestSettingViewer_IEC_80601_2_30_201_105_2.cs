@@ -526,6 +526,7 @@ namespace MivoZa
             {
                 this.dataGridView.SelectionChanged += new System.EventHandler(this.onDataGridViewSelectionChanged);
                 this.dataGridViewPlayZone.RemoveCell += new System.EventHandler(this.onRemoveCell);
+                this.dataGridViewPlayZone.UserDeletingRow += new System.Windows.Forms.DataGridViewRowCancelEventHandler(this.onPlayZoneUserDeletingRow);
                 this.dataGridViewPlayZone.RowsAdded += new System.Windows.Forms.DataGridViewRowsAddedEventHandler(this.onRowsAdded);
                 this.dataGridViewPlayZone.EndEditCell += new System.EventHandler(this.onEndEditCell);
                 this.dataGridViewPlayZone.CellValidating += new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this.onCellValidating);
@@ -536,6 +537,7 @@ namespace MivoZa
             {
                 this.dataGridView.SelectionChanged -= new System.EventHandler(this.onDataGridViewSelectionChanged);
                 this.dataGridViewPlayZone.RemoveCell -= new System.EventHandler(this.onRemoveCell);
+                this.dataGridViewPlayZone.UserDeletingRow -= new System.Windows.Forms.DataGridViewRowCancelEventHandler(this.onPlayZoneUserDeletingRow);
                 this.dataGridViewPlayZone.RowsAdded -= new System.Windows.Forms.DataGridViewRowsAddedEventHandler(this.onRowsAdded);
                 this.dataGridViewPlayZone.EndEditCell -= new System.EventHandler(this.onEndEditCell);
                 this.dataGridViewPlayZone.CellValidating -= new System.Windows.Forms.DataGridViewCellValidatingEventHandler(this.onCellValidating);
@@ -1089,6 +1091,17 @@ namespace MivoZa
                 }
                 LoadGraph(dataGridView.CurrentCell.RowIndex);
             }
+        }
+
+        /// <summary>
+        /// The stored row leaves with the grid row the user deletes, so the rows after it keep
+        /// their curves and marks. onRemoveCell then saves the remaining cells.
+        /// </summary>
+        private void onPlayZoneUserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        {
+            List<TableData> table = playZoneData[currentTableIndex];
+            if (e.Row.Index < table.Count)
+                table.RemoveAt(e.Row.Index);
         }
 
         private void onRemoveCell(object sender, EventArgs e)

@@ -134,6 +134,7 @@ namespace MivoZa
             if (enable)
             {
                 dataGridViewPlayZone.RemoveCell += onRemoveCell;
+                dataGridViewPlayZone.UserDeletingRow += onPlayZoneUserDeletingRow;
                 dataGridViewPlayZone.RowsAdded += onRowsAdded;
                 dataGridViewPlayZone.EndEditCell += onEndEditCell;
                 dataGridViewPlayZone.CellValidating += onCellValidating;
@@ -142,6 +143,7 @@ namespace MivoZa
             else
             {
                 dataGridViewPlayZone.RemoveCell -= onRemoveCell;
+                dataGridViewPlayZone.UserDeletingRow -= onPlayZoneUserDeletingRow;
                 dataGridViewPlayZone.RowsAdded -= onRowsAdded;
                 dataGridViewPlayZone.EndEditCell -= onEndEditCell;
                 dataGridViewPlayZone.CellValidating -= onCellValidating;
@@ -488,6 +490,17 @@ namespace MivoZa
                 }
                 LoadGraph();
             }
+        }
+
+        /// <summary>
+        /// The stored row leaves with the grid row the user deletes, so the rows after it keep
+        /// their curves and marks. onRemoveCell then saves the remaining cells.
+        /// </summary>
+        private void onPlayZoneUserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        {
+            List<TableData> table = playZoneData[currentTableIndex];
+            if (e.Row.Index < table.Count)
+                table.RemoveAt(e.Row.Index);
         }
 
         private void onRemoveCell(object sender, EventArgs e)

@@ -359,6 +359,7 @@ namespace MivoZa
             {
                 dataGridView.SelectionChanged += onDataGridViewSelectionChanged;
                 dataGridViewPlayZone.RemoveCell += onRemoveCell;
+                dataGridViewPlayZone.UserDeletingRow += onPlayZoneUserDeletingRow;
                 dataGridViewPlayZone.EndEditCell += onEndEditCell;
                 dataGridViewPlayZone.SelectionChanged += onPlayZoneDataGridSelectionChanged;
             }
@@ -366,6 +367,7 @@ namespace MivoZa
             {
                 dataGridView.SelectionChanged -= onDataGridViewSelectionChanged;
                 dataGridViewPlayZone.RemoveCell -= onRemoveCell;
+                dataGridViewPlayZone.UserDeletingRow -= onPlayZoneUserDeletingRow;
                 dataGridViewPlayZone.EndEditCell -= onEndEditCell;
                 dataGridViewPlayZone.SelectionChanged -= onPlayZoneDataGridSelectionChanged;
             }
@@ -929,6 +931,17 @@ namespace MivoZa
                     LoadGraph(dataGridView.CurrentCell.RowIndex);
                 }
             }
+        }
+
+        /// <summary>
+        /// The stored row leaves with the grid row the user deletes, so the rows after it keep
+        /// their curves and marks. onRemoveCell then saves the remaining cells.
+        /// </summary>
+        private void onPlayZoneUserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        {
+            List<TableData> table = playZoneData[currentTableIndex];
+            if (e.Row.Index < table.Count)
+                table.RemoveAt(e.Row.Index);
         }
 
         private void onRemoveCell(object sender, EventArgs e)

@@ -1091,6 +1091,7 @@ namespace MivoZa
                 dataGridView.CellEndEdit += new DataGridViewCellEventHandler(onEndEditCell);                   // EndEdit Normal Mode TableOne data
                 this.dataGridView.SelectionChanged += new EventHandler(onDataGridViewSelectionChanged);
                 this.dataGridViewPlayZone.RemoveCell += new EventHandler(onRemoveCell);
+                this.dataGridViewPlayZone.UserDeletingRow += new DataGridViewRowCancelEventHandler(onPlayZoneUserDeletingRow);
                 this.dataGridViewPlayZone.RowsAdded += new DataGridViewRowsAddedEventHandler(onRowsAdded);
                 this.dataGridViewPlayZone.EndEditCell += new EventHandler(onEndEditCell);                      // EndEdit PlayZone tableTwo data
                 this.dataGridViewPlayZone.CellValidating += new DataGridViewCellValidatingEventHandler(onCellValidating);
@@ -1101,6 +1102,7 @@ namespace MivoZa
                 dataGridView.CellEndEdit -= new DataGridViewCellEventHandler(onEndEditCell);                   // EndEdit Normal Mode TableOne data
                 this.dataGridView.SelectionChanged -= new EventHandler(onDataGridViewSelectionChanged);
                 this.dataGridViewPlayZone.RemoveCell -= new EventHandler(onRemoveCell);
+                this.dataGridViewPlayZone.UserDeletingRow -= new DataGridViewRowCancelEventHandler(onPlayZoneUserDeletingRow);
                 this.dataGridViewPlayZone.RowsAdded -= new DataGridViewRowsAddedEventHandler(onRowsAdded);
                 this.dataGridViewPlayZone.EndEditCell -= new EventHandler(onEndEditCell);                      // EndEdit PlayZone tableTwo data
                 this.dataGridViewPlayZone.CellValidating -= new DataGridViewCellValidatingEventHandler(onCellValidating);
@@ -1306,6 +1308,17 @@ namespace MivoZa
                 }
                 LoadGraph(dataGridView.CurrentCell.RowIndex);
             }
+        }
+
+        /// <summary>
+        /// The stored row leaves with the grid row the user deletes, so the rows after it keep
+        /// their curves and marks. onRemoveCell then saves the remaining cells.
+        /// </summary>
+        private void onPlayZoneUserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        {
+            List<TableData> table = playZoneData[GetPlayZoneTableIndex(currentTableIndex, dataGridView.CurrentCell == null ? 0 : dataGridView.CurrentCell.RowIndex)];
+            if (e.Row.Index < table.Count)
+                table.RemoveAt(e.Row.Index);
         }
 
         /// <summary>

@@ -869,6 +869,17 @@ namespace MivoZa
             if (!running && dataGridView.CurrentCell != null) LoadGraph(dataGridView.CurrentCell.RowIndex);
         }
 
+        /// <summary>
+        /// The stored row leaves with the grid row the user deletes, so the rows after it keep
+        /// their curves and marks. onRemoveCell then saves the remaining cells.
+        /// </summary>
+        private void onPlayZoneUserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        {
+            List<TableData> table = playZoneData[currentIndex];
+            if (e.Row.Index < table.Count)
+                table.RemoveAt(e.Row.Index);
+        }
+
         private void onRemoveCell(object sender, EventArgs e)
         {
             SavePlayZoneTable(currentIndex);
@@ -892,6 +903,7 @@ namespace MivoZa
             if (enable)
             {
                 dataGridViewPlayZone.RemoveCell += onRemoveCell;
+                dataGridViewPlayZone.UserDeletingRow += onPlayZoneUserDeletingRow;
                 dataGridViewPlayZone.RowsAdded += onRowsAdded;
                 dataGridViewPlayZone.EndEditCell += onEndEditCell;
                 dataGridViewPlayZone.CellValidating += onCellValidating;
@@ -900,6 +912,7 @@ namespace MivoZa
             else
             {
                 dataGridViewPlayZone.RemoveCell -= onRemoveCell;
+                dataGridViewPlayZone.UserDeletingRow -= onPlayZoneUserDeletingRow;
                 dataGridViewPlayZone.RowsAdded -= onRowsAdded;
                 dataGridViewPlayZone.EndEditCell -= onEndEditCell;
                 dataGridViewPlayZone.CellValidating -= onCellValidating;

@@ -590,6 +590,7 @@ namespace MivoZa
             {
                 dataGridView.SelectionChanged += new EventHandler(this.onDataGridViewSelectionChanged);
                 dataGridViewPlayZone.RemoveCell += new EventHandler(this.onRemoveCell);
+                dataGridViewPlayZone.UserDeletingRow += new DataGridViewRowCancelEventHandler(this.onPlayZoneUserDeletingRow);
                 dataGridViewPlayZone.RowsAdded += new DataGridViewRowsAddedEventHandler(this.onRowsAdded);
                 dataGridViewPlayZone.EndEditCell += new EventHandler(this.onEndEditCell);
                 dataGridViewPlayZone.CellValidating += new DataGridViewCellValidatingEventHandler(this.onCellValidating);
@@ -599,6 +600,7 @@ namespace MivoZa
             {
                 dataGridView.SelectionChanged -= new EventHandler(this.onDataGridViewSelectionChanged);
                 dataGridViewPlayZone.RemoveCell -= new EventHandler(this.onRemoveCell);
+                dataGridViewPlayZone.UserDeletingRow -= new DataGridViewRowCancelEventHandler(this.onPlayZoneUserDeletingRow);
                 dataGridViewPlayZone.RowsAdded -= new DataGridViewRowsAddedEventHandler(this.onRowsAdded);
                 dataGridViewPlayZone.EndEditCell -= new EventHandler(this.onEndEditCell);
                 dataGridViewPlayZone.CellValidating -= new DataGridViewCellValidatingEventHandler(this.onCellValidating);
@@ -1158,6 +1160,17 @@ namespace MivoZa
                     this.LoadGraph(dataGridView.CurrentCell.RowIndex);
                 }
             }
+        }
+
+        /// <summary>
+        /// The stored row leaves with the grid row the user deletes, so the rows after it keep
+        /// their curves and marks. onRemoveCell then saves the remaining cells.
+        /// </summary>
+        private void onPlayZoneUserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        {
+            List<TableData> table = playZoneData[currentTableIndex];
+            if (e.Row.Index < table.Count)
+                table.RemoveAt(e.Row.Index);
         }
 
         private void onRemoveCell(object sender, EventArgs e)

@@ -322,11 +322,13 @@ namespace MivoZa {
 			if (enable == true) {
 				this.dataGridView.SelectionChanged += new EventHandler(this.onDataGridViewSelectionChanged);
 				this.dataGridViewPlayZone.RemoveCell += new EventHandler(this.onRemoveCell);
+				this.dataGridViewPlayZone.UserDeletingRow += new DataGridViewRowCancelEventHandler(this.onPlayZoneUserDeletingRow);
 				this.dataGridViewPlayZone.EndEditCell += new EventHandler(this.onEndEditCell);
 				this.dataGridViewPlayZone.SelectionChanged += new EventHandler(this.onPlayZoneDataGridSelectionChanged);
 			} else {
 				this.dataGridView.SelectionChanged -= new EventHandler(this.onDataGridViewSelectionChanged);
 				this.dataGridViewPlayZone.RemoveCell -= new EventHandler(this.onRemoveCell);
+				this.dataGridViewPlayZone.UserDeletingRow -= new DataGridViewRowCancelEventHandler(this.onPlayZoneUserDeletingRow);
 				this.dataGridViewPlayZone.EndEditCell -= new EventHandler(this.onEndEditCell);
 				this.dataGridViewPlayZone.SelectionChanged -= new EventHandler(this.onPlayZoneDataGridSelectionChanged);
 			}
@@ -757,6 +759,16 @@ namespace MivoZa {
 
 				this.LoadGraph(this.dataGridView.CurrentCell.RowIndex);
 			}
+		}
+
+		/// <summary>
+		/// The stored row leaves with the grid row the user deletes, so the rows after it keep
+		/// their curves and marks. onRemoveCell then saves the remaining cells.
+		/// </summary>
+		private void onPlayZoneUserDeletingRow(object sender, DataGridViewRowCancelEventArgs e) {
+			List<TableData> table = playZoneData[currentTableIndex];
+			if (e.Row.Index < table.Count)
+				table.RemoveAt(e.Row.Index);
 		}
 
 		private void onRemoveCell(object sender, EventArgs e) {

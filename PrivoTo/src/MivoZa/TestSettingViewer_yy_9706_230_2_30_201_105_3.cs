@@ -210,6 +210,7 @@ namespace MivoZa
             if (enable)
             {
                 dataGridViewPlayZone.RemoveCell += new EventHandler(onRemoveCell);
+                dataGridViewPlayZone.UserDeletingRow += new DataGridViewRowCancelEventHandler(onPlayZoneUserDeletingRow);
                 dataGridViewPlayZone.RowsAdded += new DataGridViewRowsAddedEventHandler(onRowsAdded);
                 dataGridViewPlayZone.EndEditCell += new EventHandler(onEndEditCell);
                 dataGridViewPlayZone.CellValidating += new DataGridViewCellValidatingEventHandler(onCellValidating);
@@ -218,6 +219,7 @@ namespace MivoZa
             else
             {
                 dataGridViewPlayZone.RemoveCell -= new EventHandler(onRemoveCell);
+                dataGridViewPlayZone.UserDeletingRow -= new DataGridViewRowCancelEventHandler(onPlayZoneUserDeletingRow);
                 dataGridViewPlayZone.RowsAdded -= new DataGridViewRowsAddedEventHandler(onRowsAdded);
                 dataGridViewPlayZone.EndEditCell -= new EventHandler(onEndEditCell);
                 dataGridViewPlayZone.CellValidating -= new DataGridViewCellValidatingEventHandler(onCellValidating);
@@ -721,6 +723,17 @@ namespace MivoZa
                     LoadGraph();
                 }
             }
+        }
+
+        /// <summary>
+        /// The stored row leaves with the grid row the user deletes, so the rows after it keep
+        /// their curves and marks. onRemoveCell then saves the remaining cells.
+        /// </summary>
+        void onPlayZoneUserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        {
+            List<TableData> table = playZoneData[currentTableIndex];
+            if (e.Row.Index < table.Count)
+                table.RemoveAt(e.Row.Index);
         }
 
         void onRemoveCell(object sender, EventArgs e)
