@@ -771,9 +771,9 @@ namespace MivoZa
         private void SavePlayZoneTable(int tableIndex)
         {
             List<TableData> singlePlayZoneData = playZoneData[tableIndex];
-            // Stored rows are matched to grid rows by position only. Rows are added or removed at
-            // the end, so a stored curve stays with its row number rather than with the row's
-            // content.
+            // Stored rows are matched to grid rows by position. A row the user deletes has already
+            // left the list with its curve (onPlayZoneUserDeletingRow), so rows are only added or
+            // removed at the end here.
             while (singlePlayZoneData.Count != dataGridViewPlayZone.RowCount)
             {
                 if (singlePlayZoneData.Count < dataGridViewPlayZone.RowCount)
