@@ -116,14 +116,9 @@ namespace PrivoTo.Tests
                 var viewer = (TestSettingViewer_IEC_80601_2_30_201_105_1)Show(ac, Free(ac, "105_1"));
                 // No result yet, as in a new item (earlier tests may have left some).
                 App.Ui(() => App.Find<DataGridView>(viewer, "dataGridView").Rows.Clear());
-                // The play zone row to run holds its own systolic value (set directly, see below).
-                App.Ui(() =>
-                {
-                    var field = BindingFlags.Instance | BindingFlags.NonPublic;
-                    var zones = (System.Collections.IList)viewer.GetType().GetField("playZoneData", field).GetValue(viewer);
-                    var row = ((System.Collections.IList)zones[(int)viewer.GetType().GetField("currentIndex", field).GetValue(viewer)])[App.Find<DataGridView>(viewer, "dataGridViewPlayZone").CurrentCell.RowIndex];
-                    ((object[])row.GetType().GetField("colValue").GetValue(row))[2] = "135";
-                });
+                // The play zone row to run holds its own systolic value (set directly, as Mono drops
+                // the values the viewer loads into the grid's new row).
+                App.Ui(() => CurrentPlayZoneCells(viewer)[2] = "135");
                 Assert.Equal(135, App.Ui(() => viewer.Systolic));
             }
             finally
@@ -245,7 +240,7 @@ namespace PrivoTo.Tests
                     grid.Rows[0].Cells["colEnable"].Value = true;
                     grid.RemoveCell(grid, EventArgs.Empty);
                 });
-                var doc = Save(item);
+                Save(item);
 
                 // The next run clears the ticked row's result, not the row the file sorts first.
                 App.Ui(() => viewer.ClearResult());
@@ -267,9 +262,7 @@ namespace PrivoTo.Tests
             {
                 var viewer = Show(ac, item);
                 var grid = App.Find<DynamicDataGridView>(viewer, "dataGridViewPlayZone");
-                var field = BindingFlags.Instance | BindingFlags.NonPublic;
-                var zones = (System.Collections.IList)viewer.GetType().GetField("playZoneData", field).GetValue(viewer);
-                Func<List<object>> table = () => ((System.Collections.IList)zones[(int)viewer.GetType().GetField("currentTableIndex", field).GetValue(viewer)]).Cast<object>().ToList();
+                Func<List<object>> table = () => PlayZoneTable(viewer, "currentTableIndex").Cast<object>().ToList();
                 // Opened with its last results, as the assistant opens it; then three named zones,
                 // the last one marked as the one run.
                 App.Ui(() => item.LoadTestResult(Save(item)));
@@ -290,7 +283,7 @@ namespace PrivoTo.Tests
                     grid.ClearSelection();
                     grid.CurrentCell = grid.Rows[1].Cells["colTestName"];
                     grid.Rows[1].Selected = true;
-                    typeof(Control).GetMethod("OnKeyDown", field).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
                 });
                 Assert.Equal(new[] { "A", "C" }, App.Ui(() => new[] { grid.Rows[0].Cells["colTestName"].Value, grid.Rows[1].Cells["colTestName"].Value }));
                 Assert.Equal(new[] { false, true, false }, App.Ui(table).Select(r => (bool)r.GetType().GetField("check").GetValue(r)));
@@ -384,13 +377,7 @@ namespace PrivoTo.Tests
                 // The play zone row to run holds a systolic shift beyond ±20 mmHg, as a result file
                 // can bring (Mono drops the values the viewer loads into the grid's new row, so the
                 // row is set directly).
-                App.Ui(() =>
-                {
-                    var zones = (System.Collections.IList)typeof(TestSettingViewer_IEC_80601_2_30_201_105_1)
-                        .GetField("playZoneData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(viewer);
-                    var row = ((System.Collections.IList)zones[2])[App.Find<DataGridView>(viewer, "dataGridViewPlayZone").CurrentCell.RowIndex];
-                    ((object[])row.GetType().GetField("colValue").GetValue(row))[4] = 25;
-                });
+                App.Ui(() => CurrentPlayZoneCells(viewer)[4] = 25);
                 var error = App.Ui(() =>
                 {
                     try
@@ -505,6 +492,21 @@ namespace PrivoTo.Tests
                 combo.SelectedItem = item;
                 return item.TestViewer;
             });
+        }
+
+        /// <summary>The stored play zone rows of the viewer's current table, whose index is in indexField.</summary>
+        static System.Collections.IList PlayZoneTable(Control viewer, string indexField)
+        {
+            var field = BindingFlags.Instance | BindingFlags.NonPublic;
+            var zones = (System.Collections.IList)viewer.GetType().GetField("playZoneData", field).GetValue(viewer);
+            return (System.Collections.IList)zones[(int)viewer.GetType().GetField(indexField, field).GetValue(viewer)];
+        }
+
+        /// <summary>The stored cells of a 105_1 viewer's current play zone row.</summary>
+        static object[] CurrentPlayZoneCells(Control viewer)
+        {
+            var row = PlayZoneTable(viewer, "currentIndex")[App.Find<DataGridView>(viewer, "dataGridViewPlayZone").CurrentCell.RowIndex];
+            return (object[])row.GetType().GetField("colValue").GetValue(row);
         }
 
         /// <summary>The item's results, saved into a document of their own.</summary>
